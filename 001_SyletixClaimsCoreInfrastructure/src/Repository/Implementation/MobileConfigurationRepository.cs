@@ -1,0 +1,13 @@
+using Syletix.Claims.Core.FwkMobile.Repository;
+using Syletix.Claims.Core.Infrastructure.Repository.Domain;
+using Syletix.Claims.Core.Infrastructure.Repository.Interfaces;
+
+namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
+{
+    /// <summary>
+    /// App settings; it uses only the base repository members.
+    /// </summary>
+    public class MobileConfigurationRepository : BaseRepository<MobileConfiguration>, IMobileConfigurationRepository
+    {
+    }
+}

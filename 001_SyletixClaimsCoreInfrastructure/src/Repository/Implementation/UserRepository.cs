@@ -1,0 +1,10 @@
+namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
+{
+    /// <summary>
+    /// Adds no queries of its own; all access comes from the base repository.
+    /// </summary>
+    public class UserRepository : FwkMobile.Repository.BaseRepository<Domain.User>, Interfaces.IUserRepository
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Syletix.Claims.Core.Infrastructure.Services.Exceptions
+{
+    public class NoInternetConnectionException : Exception
+    {
+        public NoInternetConnectionException() { }
+    }
+}

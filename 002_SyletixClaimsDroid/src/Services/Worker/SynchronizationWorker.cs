@@ -1,0 +1,62 @@
+using Android.Content;
+using AndroidX.Work;
+using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
+using MvvmCross.Platforms.Android.Core;
+using System;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace Syletix.Claims.Droid.Services.Worker
+{
+    public class SynchronizationWorker : AndroidX.Work.Worker
+    {
+        private const string UniqueId = "SynchronizationWorker";
+
+        public SynchronizationWorker(Context context, WorkerParameters parameters) : base(context, parameters)
+        {
+        }
+
+        public override ListenableWorker.Result DoWork()
+        {
+            // A worker can start when no UI has run, so MvvmCross setup must be done before IoC
+            // lookups.
+            var _ = MvxAndroidSetupSingleton.EnsureSingletonAvailable(ApplicationContext);
+            _.EnsureInitialized();
+
+            var task = Task.Run(async () =>
+            {
+                // The sync result is ignored and Success is always returned. A thrown exception
+                // comes out of WaitAll as AggregateException and fails this run.
+                var result = await MvvmCross.Mvx.IoCProvider.Resolve<ISynchronizationService>().Synchronize(true, null);
+                return result;
+            });
+
+            Task.WaitAll(task);
+
+            return ListenableWorker.Result.InvokeSuccess();
+        }
+
+        public static void Schedule()
+        {
+            var constraints = new Constraints.Builder()
+            .SetRequiredNetworkType(NetworkType.Connected)
+            .SetRequiresBatteryNotLow(false)
+            .SetRequiresCharging(false)
+            .SetRequiresDeviceIdle(false)
+            .Build();
+
+            // Runs every 30 minutes with a 5-minute flex window, so a run falls in the last 5
+            // minutes of each period. This needs the network, and has no battery, charging or idle
+            // conditions.
+            var task = new PeriodicWorkRequest.Builder(typeof(SynchronizationWorker), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(5)) // 15 minutes is a minimum period
+            .SetInitialDelay(30, Java.Util.Concurrent.TimeUnit.Minutes)
+            .SetConstraints(constraints)
+            .SetBackoffCriteria(BackoffPolicy.Exponential, 1, Java.Util.Concurrent.TimeUnit.Minutes)
+            .Build();
+
+            WorkManager
+               .GetInstance(Platform.AppContext)
+               .EnqueueUniquePeriodicWork(UniqueId, ExistingPeriodicWorkPolicy.Replace, task as PeriodicWorkRequest);
+        }
+    }
+}

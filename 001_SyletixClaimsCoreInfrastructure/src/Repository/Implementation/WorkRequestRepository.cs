@@ -83,6 +83,12 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
                     || ((w.Parameter1Urgency == "S" || w.Parameter1Urgency == "D") && w.Authorize == null && w.WorkOrderId == null))).ToListAsync();
         }
 
+        public async Task<int> GetToAuthorizeCount()
+        {
+            return await DbSet().CountAsync(w => w.State != SynchronizationState.Deleted && (!string.IsNullOrEmpty(w.AssociatedVoucherType)
+                    || ((w.Parameter1Urgency == "S" || w.Parameter1Urgency == "D") && w.Authorize == null && w.WorkOrderId == null)));
+        }
+
         public async Task RemoveAllSynchronized()
         {
             await Remove(w => w.State == SynchronizationState.Synchronized);

@@ -38,6 +38,8 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Interfaces
 
         Task<List<WorkRequest>> GetToAuthorize();
 
+        Task<int> GetToAuthorizeCount();
+
         Task<List<WorkRequest>> GetAllAuthorized();
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 	{
 		private readonly INotificationManager _notificationManager;
 
-		protected abstract Task BuildForSpecificPlatform(Notification notification);
+		protected abstract Task BuildForSpecificPlatform(Shiny.Notifications.Notification notification);
 
 		public BaseNotificationService(INotificationManager notificationManager)
 		{
@@ -22,7 +22,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 		/// On Android 7 and earlier, and on any other platform, nothing is sent and the call
 		/// returns silently.
 		/// </summary>
-		public async Task Send(Notification notification)
+		public async Task Send(Shiny.Notifications.Notification notification)
 		{
 			//Por alguna razon, en algunos dispositivos con Android 7.1, shiny falla al crear el canal de notificacion y se bloquea,
 			//por eso se pregunta por la version del S.O.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Syletix.Claims.Core.FwkMobile.Services;
-using Syletix.Claims.Core.FwkMobile.Services.Exceptions;
 using Syletix.Claims.Core.Infrastructure.Logs;
 using Syletix.Claims.Core.Infrastructure.Repository.Domain;
 using Syletix.Claims.Core.Infrastructure.Repository.Interfaces;

@@ -8,7 +8,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Interfaces
     /// </summary>
     public interface INotificationService
     {
-        Task Send(Notification notification);
+        Task Send(Shiny.Notifications.Notification notification);
 
         Task Cancel(int id);
     }

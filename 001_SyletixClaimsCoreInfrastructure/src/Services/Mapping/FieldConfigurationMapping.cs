@@ -54,7 +54,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Mapping
                 OptionMenu = (OptionMenu)fieldConfiguration.OptionMenu,
                 CustomField = fieldConfiguration.CustomField,
                 Type = (FieldType)(fieldConfiguration.Type ?? 0),
-                Options = !string.IsNullOrEmpty(fieldConfiguration.Options) && (fieldConfiguration.Type == (int)FieldType.Select || fieldConfiguration.Type == (int)FieldType.Multiselect) ?
+                Options = !string.IsNullOrEmpty(fieldConfiguration.Options) && (fieldConfiguration.Type == (int)FieldType.Select || fieldConfiguration.Type == (int)FieldType.SelectMultiple) ?
                         fieldConfiguration.Options
                             .Split(';')
                             .Select(o => new EntityDto

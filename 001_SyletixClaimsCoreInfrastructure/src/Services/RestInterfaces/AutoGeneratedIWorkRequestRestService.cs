@@ -30,6 +30,12 @@ namespace Syletix.Claims.Core.Infrastructure.Services.RestInterfaces
             return (System.Threading.Tasks.Task<System.Collections.Generic.IList<Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest.WorkRequestGetDto>>)((System.Func<System.Net.Http.HttpClient, object[], object>)requestBuilder.BuildRestResultFuncForMethod("GetAll", new global::System.Type[] { typeof(string) } ))(Client, arguments);
         }
         
+        System.Threading.Tasks.Task<System.Collections.Generic.IList<Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest.WorkRequestAccordanceConfigurationGetDto>> global::Syletix.Claims.Core.Infrastructure.Services.RestInterfaces.IWorkRequestRestService.GetAccordanceConfiguration(string token)
+        {
+            var arguments = new object[] { token };
+            return (System.Threading.Tasks.Task<System.Collections.Generic.IList<Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest.WorkRequestAccordanceConfigurationGetDto>>)((System.Func<System.Net.Http.HttpClient, object[], object>)requestBuilder.BuildRestResultFuncForMethod("GetAccordanceConfiguration", new global::System.Type[] { typeof(string) } ))(Client, arguments);
+        }
+        
         /// <summary>
         /// Sends the whole batch in one request; the returned list holds message results from the
         /// server, which the caller reads to see how the save went.

@@ -1,4 +1,3 @@
-using Syletix.Claims.Core.FwkMobile.Constants;
 using Syletix.Claims.Core.FwkMobile.ViewModel;
 using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
 using Syletix.Claims.Core.Infrastructure.Services.Models.Entity;

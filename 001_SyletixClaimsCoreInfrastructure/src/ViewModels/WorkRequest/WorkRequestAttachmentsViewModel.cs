@@ -3,7 +3,6 @@ using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using Plugin.Media;
 using Syletix.Claims.Core.Infrastructure.ViewModels.Common;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Common;
 using Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest;
 using Plugin.AudioRecorder;
 using Xamarin.Essentials;

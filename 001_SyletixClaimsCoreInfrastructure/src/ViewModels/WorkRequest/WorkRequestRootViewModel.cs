@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
 using Syletix.Claims.Core.Infrastructure.Messaging;
 using Syletix.Claims.Core.Infrastructure.Localization;
-using Syletix.Claims.Core.Infrastructure.ValueConverters;
 using Syletix.Claims.Core.Infrastructure.Services.Models.FieldConfiguration;
 using Syletix.Claims.Core.Infrastructure.Services.Models.System;
 using Syletix.Claims.Core.Infrastructure.Services.Models.User;

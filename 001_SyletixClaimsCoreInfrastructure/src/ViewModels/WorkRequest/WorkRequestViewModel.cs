@@ -761,7 +761,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                     {
                         await _workRequestService.Save(_workRequest);
                         return true;
-                    }, feedback: true);
+                    }, showProgress: true);
 
                     // On Android the tab root is told to return through the messenger; other
                     // platforms close this screen.

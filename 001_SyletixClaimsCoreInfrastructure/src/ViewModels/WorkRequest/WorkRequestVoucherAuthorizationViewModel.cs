@@ -3,7 +3,6 @@ using Syletix.Claims.Core.FwkMobile.ViewModel;
 using Syletix.Claims.Core.Infrastructure.Localization;
 using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
 using Syletix.Claims.Core.Infrastructure.Services.Models;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Composite;
 using Syletix.Claims.Core.Infrastructure.Services.Models.Voucher;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;

@@ -130,6 +130,9 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.System
         WROdometerValue = 117,
         WRAsset = 118,
         WOTAssetStop = 119,
-        WRAssetStop = 122
+        WRAssetStop = 122,
+        WRApprover = 123,
+        WROwner = 124,
+        CustomField = 125
     }
 }

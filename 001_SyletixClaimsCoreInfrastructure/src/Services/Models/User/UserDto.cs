@@ -5,7 +5,6 @@ using System.Linq;
 using Syletix.Claims.Core.Infrastructure.Services.Models.Layout;
 using Syletix.Claims.Core.Infrastructure.Services.Models.System;
 using System.Text.Json.Serialization;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Unit;
 
 namespace Syletix.Claims.Core.Infrastructure.Services.Models.User
 {
@@ -59,12 +58,11 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.User
 
         /// <summary>
         /// Returns the first permission whose option matches, or null when none does. Permissions
-        /// must not be null. OptionMenu is cast to Option, so both enums must give the same number
-        /// to the same menu entry.
+        /// must not be null.
         /// </summary>
         public PermissionDto GetPermission(OptionMenu option)
         {
-            return Permissions.FirstOrDefault(p => p.OptionId == (Option)option);
+            return Permissions.FirstOrDefault(p => p.OptionId == option);
         }
 
         /// <summary>
@@ -73,25 +71,25 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.User
         /// </summary>
         public bool CanView(OptionMenu option)
         {
-            return Permissions.FirstOrDefault(p => p.OptionId == (Option)option && p.View) != null
+            return Permissions.FirstOrDefault(p => p.OptionId == option && p.View) != null
                 || (Group != null && Group.IsAdministrator);
         }
 
         public bool CanEdit(OptionMenu option)
         {
-            return Permissions.FirstOrDefault(p => p.OptionId == (Option)option && p.Edit) != null
+            return Permissions.FirstOrDefault(p => p.OptionId == option && p.Edit) != null
                 || (Group != null && Group.IsAdministrator);
         }
 
         public bool CanCreate (OptionMenu option)
         {
-            return Permissions.FirstOrDefault(p => p.OptionId == (Option)option && p.Create) != null
+            return Permissions.FirstOrDefault(p => p.OptionId == option && p.Create) != null
                 || (Group != null && Group.IsAdministrator);
         }
 
         public bool CanDelete(OptionMenu option)
         {
-            return Permissions.FirstOrDefault(p => p.OptionId == (Option)option && p.Delete) != null
+            return Permissions.FirstOrDefault(p => p.OptionId == option && p.Delete) != null
                 || (Group != null && Group.IsAdministrator);
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.Json.Serialization;
 using Syletix.Claims.Core.Infrastructure.Services.Models.Layout;
 using Syletix.Claims.Core.Infrastructure.Services.Models.System;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Unit;
 
 namespace Syletix.Claims.Core.Infrastructure.Services.Models.User
 {

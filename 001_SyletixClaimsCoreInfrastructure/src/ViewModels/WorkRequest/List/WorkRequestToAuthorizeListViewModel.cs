@@ -1,11 +1,6 @@
 using Acr.UserDialogs;
 using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Request.Common;
-using Syletix.Claims.Core.Infrastructure.Services.Models.Response;
 using Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest;
-using Syletix.Claims.Core.Infrastructure.ViewModels.Detail;
-using Syletix.Claims.Core.Infrastructure.ViewModels.Finish;
-using Syletix.Claims.Core.Infrastructure.ViewModels.Overlay;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;

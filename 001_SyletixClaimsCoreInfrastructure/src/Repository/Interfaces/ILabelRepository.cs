@@ -1,0 +1,9 @@
+using Syletix.Claims.Core.FwkMobile.Repository;
+using Syletix.Claims.Core.Infrastructure.Repository.Domain;
+
+namespace Syletix.Claims.Core.Infrastructure.Repository.Interfaces
+{
+    public interface ILabelRepository : IBaseRepository<LabelConfiguration>
+    {
+    }
+}

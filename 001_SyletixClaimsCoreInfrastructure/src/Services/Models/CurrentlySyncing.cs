@@ -1,0 +1,9 @@
+namespace Syletix.Claims.Core.Infrastructure.Services.Models
+{
+    /// <summary>
+    /// Progress of a running synchronization; no caller fills it yet.
+    /// </summary>
+    public class CurrentlySyncing
+    {
+    }
+}

@@ -1,0 +1,205 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using MvvmCross;
+using MvvmCross.Commands;
+using MvvmCross.ViewModels;
+using Shiny;
+using Shiny.Notifications;
+
+namespace Syletix.Claims.Host
+{
+    /// <summary>
+    /// Typed lines in place of taps: show, set, run, screens, use, back and notify.
+    /// </summary>
+    public class HostConsole
+    {
+        private readonly TextWriter _out;
+        private readonly Dictionary<string, IList> _lists = new Dictionary<string, IList>();
+        private TaskCompletionSource<bool> _screenChanged = NewSignal();
+
+        public HostConsole(TextWriter output)
+        {
+            _out = output;
+            HostSetup.Navigation.Shown += vm => _screenChanged.TrySetResult(true);
+            HostSetup.Navigation.Closed += vm => _screenChanged.TrySetResult(true);
+        }
+
+        public IMvxViewModel Current => HostSetup.Navigation.Current;
+
+        public async Task Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+                return;
+
+            switch (parts[0])
+            {
+                case "show":
+                    Show();
+                    break;
+                case "set":
+                    Set(parts[1], parts.Length > 2 ? parts[2] : null);
+                    break;
+                case "run":
+                    await Run(parts[1], parts.Length > 2 ? parts[2] : null);
+                    break;
+                case "screens":
+                    var open = HostSetup.Navigation.OpenViewModels;
+                    for (var i = 0; i < open.Count; i++)
+                        _out.WriteLine($"{i}: {open[i].GetType().Name}{(ReferenceEquals(open[i], Current) ? " *" : "")}");
+                    break;
+                case "use":
+                    HostSetup.Navigation.BringToFront(HostSetup.Navigation.OpenViewModels[int.Parse(parts[1])]);
+                    Show();
+                    break;
+                case "back":
+                    await HostSetup.Navigation.Close(Current);
+                    break;
+                case "notify":
+                    var sent = ShinyHost.Resolve<INotificationManager>() is NotificationManager manager ? manager.Sent.LastOrDefault() : null;
+                    if (sent == null)
+                        _out.WriteLine("no notification");
+                    else
+                        await Wait(ShinyHost.Resolve<INotificationDelegate>().OnEntry(new NotificationResponse(sent)));
+                    break;
+                default:
+                    _out.WriteLine("commands: show | set NAME VALUE | run COMMAND [ARG|#n|#LIST.n] | screens | use N | back | notify | quit");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Prints the current view model's values, and each list with an index per item.
+        /// </summary>
+        public void Show()
+        {
+            var vm = Current;
+            _out.WriteLine($"== {vm?.GetType().Name}");
+            if (vm == null)
+                return;
+
+            _lists.Clear();
+            foreach (var property in Properties(vm))
+            {
+                object value;
+                try { value = property.GetValue(vm); }
+                catch (Exception) { continue; }
+
+                if (typeof(ICommand).IsAssignableFrom(property.PropertyType) || value is Delegate)
+                    continue;
+                if (value is IList list && !(value is Array))
+                {
+                    _lists[property.Name] = list;
+                    _out.WriteLine($"{property.Name}: {list.Count}");
+                    for (var i = 0; i < list.Count; i++)
+                        _out.WriteLine($"  #{i} {Describe(list[i])}");
+                }
+                else
+                {
+                    _out.WriteLine($"{property.Name} = {Describe(value)}");
+                }
+            }
+        }
+
+        private void Set(string name, string text)
+        {
+            var property = Current.GetType().GetProperty(name);
+            property.SetValue(Current, Argument(text, property.PropertyType));
+        }
+
+        /// <summary>
+        /// Runs a command until it ends or the screen changes (a command may wait on the screen it
+        /// opened until that one closes).
+        /// </summary>
+        private async Task Run(string name, string text)
+        {
+            var command = Current.GetType().GetProperty(name)?.GetValue(Current) as ICommand;
+            if (command == null)
+            {
+                _out.WriteLine($"no command {name}");
+                return;
+            }
+
+            var argument = Argument(text, ParameterType(command));
+            var task = command is MvxAsyncCommandBase asyncCommand
+                ? asyncCommand.ExecuteAsync(argument)
+                : Task.Run(() => command.Execute(argument));
+            await Wait(task);
+        }
+
+        private async Task Wait(Task task)
+        {
+            var changed = _screenChanged = NewSignal();
+            await Task.WhenAny(task, changed.Task);
+            if (task.IsFaulted)
+                _out.WriteLine($"error: {task.Exception.GetBaseException().Message}");
+        }
+
+        private object Argument(string text, Type type)
+        {
+            if (text == null)
+                return null;
+            if (text.StartsWith("#"))
+            {
+                var reference = text.Substring(1).Split('.');
+                var list = reference.Length > 1 ? _lists[reference[0]] : _lists.Values.First();
+                return list[int.Parse(reference[^1])];
+            }
+
+            var target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string) || target == typeof(object))
+                return text;
+            if (target.IsEnum)
+                return Enum.Parse(target, text);
+            if (target == typeof(TimeSpan))
+                return TimeSpan.Parse(text, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(text, target, CultureInfo.InvariantCulture);
+        }
+
+        private static Type ParameterType(ICommand command)
+        {
+            var generic = command.GetType().GetInterfaces()
+                .FirstOrDefault(i => i.IsGenericType && (i.GetGenericTypeDefinition() == typeof(IMvxCommand<>) || i.GetGenericTypeDefinition() == typeof(IMvxAsyncCommand<>)));
+            return generic?.GetGenericArguments()[0] ?? typeof(object);
+        }
+
+        private static IEnumerable<PropertyInfo> Properties(object target)
+        {
+            return target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.GetIndexParameters().Length == 0 && p.Name != "TextSource" && p.Name != "InitializeTask");
+        }
+
+        private static string Describe(object value)
+        {
+            if (value == null)
+                return "null";
+            var type = value.GetType();
+            if (IsSimple(type))
+                return Convert.ToString(value, CultureInfo.InvariantCulture);
+
+            var fields = Properties(value)
+                .Select(p => { try { return (p.Name, Value: p.GetValue(value)); } catch (Exception) { return (p.Name, Value: null); } })
+                .Where(f => f.Value != null && IsSimple(f.Value.GetType()))
+                .Select(f => $"{f.Name}={Convert.ToString(f.Value, CultureInfo.InvariantCulture)}");
+            return $"{type.Name} {{ {string.Join(", ", fields)} }}";
+        }
+
+        private static bool IsSimple(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid);
+        }
+
+        private static TaskCompletionSource<bool> NewSignal()
+        {
+            return new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+        }
+    }
+}

@@ -94,7 +94,14 @@ namespace Syletix.Claims.Host
 
                 if (typeof(ICommand).IsAssignableFrom(property.PropertyType) || value is Delegate)
                     continue;
-                if (value is IList list && !(value is Array))
+                if (value is byte[] bytes)
+                {
+                    // A document (such as a voucher report) is written to a file, as a viewer would open it.
+                    var path = Path.Combine(HostSetup.DataFolder, $"{vm.GetType().Name}.{property.Name}.pdf");
+                    File.WriteAllBytes(path, bytes);
+                    _out.WriteLine($"{property.Name} = {bytes.Length} bytes in {path}");
+                }
+                else if (value is IList list && !(value is Array))
                 {
                     _lists[property.Name] = list;
                     _out.WriteLine($"{property.Name}: {list.Count}");

@@ -23,10 +23,13 @@ namespace Syletix.Claims.Host
     {
         public static MvxNavigationService Navigation { get; private set; }
 
+        public static string DataFolder { get; private set; }
+
         public static void Start(string dataFolder, string apiUrl)
         {
             // The core keeps its database (and the stand-ins their settings) in MyDocuments,
             // which .NET takes from XDG_DOCUMENTS_DIR when that folder exists.
+            DataFolder = dataFolder;
             Directory.CreateDirectory(dataFolder);
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Path.GetFullPath(dataFolder));
             if (apiUrl != null)

@@ -67,7 +67,7 @@ namespace Syletix.Claims.Host
                     if (sent == null)
                         _out.WriteLine("no notification");
                     else
-                        await Wait(ShinyHost.Resolve<INotificationDelegate>().OnEntry(new NotificationResponse(sent)));
+                        await Wait(() => ShinyHost.Resolve<INotificationDelegate>().OnEntry(new NotificationResponse(sent)));
                     break;
                 default:
                     _out.WriteLine("commands: show | set NAME VALUE | run COMMAND [ARG|#n|#LIST.n] | screens | use N | back | notify | quit");
@@ -135,15 +135,16 @@ namespace Syletix.Claims.Host
             }
 
             var argument = Argument(text, ParameterType(command));
-            var task = command is MvxAsyncCommandBase asyncCommand
+            await Wait(() => command is MvxAsyncCommandBase asyncCommand
                 ? asyncCommand.ExecuteAsync(argument)
-                : Task.Run(() => command.Execute(argument));
-            await Wait(task);
+                : Task.Run(() => command.Execute(argument)));
         }
 
-        private async Task Wait(Task task)
+        private async Task Wait(Func<Task> start)
         {
+            // Renewed before the command starts: a command may open its screen before it first awaits.
             var changed = _screenChanged = NewSignal();
+            var task = start();
             await Task.WhenAny(task, changed.Task);
             if (task.IsFaulted)
                 _out.WriteLine($"error: {task.Exception.GetBaseException().Message}");

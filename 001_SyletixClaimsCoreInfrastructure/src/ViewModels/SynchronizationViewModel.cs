@@ -138,9 +138,9 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels
                 }
             }
 
-            // The flag and the button image are flipped after either dialog closes, and the change
-            // is raised for both.
-            OnlineMode = !OnlineMode;
+            // The flag and the button image follow the saved mode after either dialog closes, so a
+            // declined switch leaves them as they were, and the change is raised for both.
+            OnlineMode = (Preferences.Get("connectionMode", null) ?? "online") == "online";
             await RaisePropertyChanged(() => OnlineMode);
             await RaisePropertyChanged(() => ButtonImage);
 

@@ -107,10 +107,10 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                         _categoryService.Synchronize(forceSync)
                             .ContinueWith(result =>
                             {
-                                // The inner Synchronize task is returned but not unwrapped, so the
-                                // next continuation and WhenAll do not wait for it to finish.
+                                // The inner Synchronize task is unwrapped, so the next
+                                // continuation and WhenAll wait for it to finish.
                                 return _workRequestAccordanceConfigurationService.Synchronize(forceSync);
-                            }).ContinueWith((result) =>
+                            }).Unwrap().ContinueWith((result) =>
                             {
                                 _messenger.Publish(message);
                             }),

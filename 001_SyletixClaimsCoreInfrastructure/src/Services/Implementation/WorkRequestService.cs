@@ -388,13 +388,19 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 
         /// <summary>
         /// Marks the request Deleted: it leaves the lists, and the next synchronization sends the
-        /// deletion.
+        /// deletion. A request never sent is only on the device, so it is removed at once.
         /// </summary>
         public async Task Delete(int id)
         {
             await ExecuteService(async () =>
             {
                 var workRequest = await _workRequestRepository.GetById(id);
+
+                if (workRequest.State == SynchronizationState.New)
+                {
+                    await _workRequestRepository.Remove(workRequest);
+                    return true;
+                }
 
                 workRequest.State = SynchronizationState.Deleted;
                 await _workRequestRepository.Update(workRequest);

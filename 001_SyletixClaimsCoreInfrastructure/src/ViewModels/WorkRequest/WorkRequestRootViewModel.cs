@@ -84,9 +84,9 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                 var commentsSolutionFieldConfiguration = this.WorkRequest.Category != null ? await _fieldConfigurationService.GetFieldByCategoryId(this.WorkRequest.Category.Id, Option.WRCommentsSolution) :
                     await _fieldConfigurationService.GetFieldByOptionMenu(OptionMenu.WorkRequest, Option.WRCommentsSolution);
 
-                // Editing needs both a linked work order and the user's edit right on work
+                // Editing needs no linked work order and the user's edit right on work
                 // requests. Details editing also needs the details field to allow editing.
-                this.WorkRequest.CanEdit = this.WorkRequest.WorkOrderId.HasValue && User.CanEdit(OptionMenu.WorkRequest);
+                this.WorkRequest.CanEdit = !this.WorkRequest.WorkOrderId.HasValue && User.CanEdit(OptionMenu.WorkRequest);
                 this.WorkRequest.CanEditDetails = this.WorkRequest.CanEdit && detailsFieldConfiguration.CanEdit;
 
                 // The container screen is opened first and then each allowed tab in a fixed order.

@@ -39,7 +39,7 @@ namespace Syletix.Claims.Core
                     try
                     {
                         if (Connectivity.NetworkAccess.Equals(NetworkAccess.Internet))
-                            await _userService.Login(Preferences.Get("username", ""), Preferences.Get("password", ""));
+                            await _userService.Login(Preferences.Get("username", ""), await SecureStorage.GetAsync("password"));
                     }
                     catch (InvalidGrantException)
                     {

@@ -432,8 +432,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest.List
         {
             get => new MvxAsyncCommand<int>(async index =>
             {
-                // The index is read against _allItems, not against the filtered Items collection.
-                await Delete(_allItems[index].Id);
+                await Delete(Items[index].Id);
             });
         }
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using MvvmCross;
 using Shiny.Notifications;
 using Syletix.Claims.Core.Infrastructure.Repository.Domain;
+using Syletix.Claims.Core.Infrastructure.Repository.Interfaces;
 using Syletix.Claims.Core.Infrastructure.Services.Interfaces;
 using Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest;
 using Xunit;
@@ -38,7 +39,8 @@ namespace Syletix.Claims.Tests
         public async Task NewRequestIsListedThenReplacedByTheServersNumberedCopy()
         {
             await SignIn();
-            await Service.Save(await NewRequest("Noisy chiller"));
+            var request = await NewRequest("Noisy chiller");
+            await Service.Save(request);
 
             var local = Assert.Single(await Service.GetAllList());
             Assert.True(local.Id < 0);
@@ -49,6 +51,9 @@ namespace Syletix.Claims.Tests
             var posted = Assert.Single(Store.Data.WorkRequests, w => w.Observations == "Noisy chiller");
             Assert.Equal(local.Guid.ToString(), posted.ClientGuid);
             Assert.True(posted.Number > 105);
+            Assert.Equal(request.Category.Id, posted.CategoryId);
+            Assert.Equal(request.GenerateDate.ToString("s"), posted.GenerationDate.ToString("s"));
+            Assert.Equal(request.RequiredDate?.ToString("s"), posted.RequiredDate?.ToString("s"));
             var list = await Service.GetAllList();
             Assert.Equal(new[] { 1001, 1002, 1003, 1004, 1005, posted.Id }, Ids(list));
             Assert.Equal(posted.Number, list.Single(i => i.Id == posted.Id).Number);
@@ -107,6 +112,8 @@ namespace Syletix.Claims.Tests
 
             Assert.True(await Service.Synchronize(true));
             Assert.Equal(new[] { "1001", "1002", "1003", "1004", "1005" }, sent.Select(n => n.Payload["id"]).ToArray());
+            // What is notified is stored by the time Synchronize returns.
+            Assert.Equal(1005, await Mvx.IoCProvider.Resolve<INotifiedRepository>().GetLastNotifiedEntityId(typeof(WorkRequest)));
 
             Assert.True(await Service.Synchronize(true));
             Assert.Equal(5, sent.Count);

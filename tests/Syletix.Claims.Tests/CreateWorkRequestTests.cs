@@ -101,5 +101,75 @@ namespace Syletix.Claims.Tests
             Assert.Equal(30, request.Category.AssetTypes.Single().Id);
             Assert.Equal(2, request.Category.Layout.Count);
         }
+
+        [Fact]
+        public async Task FormShowsConfiguredFieldsAndRefusesMissingRequiredOnes()
+        {
+            var elevators = Guid.Parse("c1000000-0000-0000-0000-000000000003");
+            Store.Data.FieldConfiguration.AddRange(new[]
+            {
+                new FieldConfiguration(0, "Checked", 11, 3, 1, null, true, true, false, null),
+                new FieldConfiguration(0, "Floor", 11, 4, 3, null, true, true, false, null),
+                new FieldConfiguration(0, "Area", 11, 5, 4, null, true, true, false, null),
+                new FieldConfiguration(0, "Seen at", 11, 7, 7, null, true, true, false, null),
+                new FieldConfiguration(0, "Due", 11, 8, 8, null, true, true, true, null),
+                new FieldConfiguration(0, "Hidden", 11, 9, 2, null, false, true, false, null),
+                new FieldConfiguration(97, "Project", 11, null, null, null, false, false, false, elevators),
+                new FieldConfiguration(117, "Odometer", 11, null, null, null, true, true, true, elevators),
+            });
+            var form = await Form("elev");
+            Assert.Equal(new[] { 1, 3, 4, 5, 7, 8 }, form.CustomFields.Select(c => c.Field).OrderBy(f => f));
+            Assert.False(form.ShowProject || form.CanEditProject);
+            Assert.True(form.ShowAttendant && form.CanEditPetitioner && form.CanEditUrgencyLevel);
+            Assert.Equal("Normal", form.SelectedUrgency.Description);
+            Assert.False(form.ShowOdometerValue);
+
+            var day = DateTime.Today.AddDays(2);
+            Answers.Enqueue(day.ToString("yyyy-MM-dd"));
+            Answers.Enqueue("08:15");
+            await Run("run OnDatePickerCommand", "run OnTimePickerCommand");
+            Assert.Equal((day.ToString("dd/MM/yyyy"), "08:15"), (form.Date, form.Time));
+
+            // Each refusal names the first missing field, in the order the code checks them.
+            async Task Refused(string message)
+            {
+                TakeOutput();
+                await Run("run SaveCommand");
+                Assert.Contains($"[toast] {message}", TakeOutput());
+                Assert.Same(form, Console.Current);
+            }
+            await Run("set Date");
+            await Refused("Required date is required.");
+            await Run($"set Date {DateTime.Today:dd/MM/yyyy}", "set Time 00:00");
+            await Refused("The required date cannot be earlier than the creation date.");
+            await Run($"set Date {day:dd/MM/yyyy}", "set Time 08:15");
+            await Refused("Asset is required.");
+            await Find("FindEquipmentCommand", "Chiller 1");
+            Assert.True(form.ShowOdometerValue);
+            await Refused("Odometer value is required.");
+            await Run("set OdometerValue 1200");
+            await Refused("Due is required.");
+
+            int Index(int field) => form.CustomFields.ToList().FindIndex(c => c.Field == field);
+            Answers.Enqueue(day.ToString("yyyy-MM-dd"));
+            form.CustomFieldDatePicker(Index(8));
+            Answers.Enqueue(day.ToString("yyyy-MM-dd"));
+            Answers.Enqueue("21:05");
+            form.CustomFieldDatePicker(Index(7));
+            await form.CustomFieldSetValidation(Index(3), true);
+            form.CustomFields[Index(4)].Value = "3";
+            form.CustomFields[Index(5)].Value = "12.5";
+            await Run("run SaveCommand");
+            await Screen<WorkRequestAllListViewModel>();
+
+            var service = Mvx.IoCProvider.Resolve<IWorkRequestService>();
+            var saved = await service.GetById((await service.GetAllList()).Single(i => i.Number == 0).Id);
+            Assert.Equal(day.AddHours(8.25), saved.RequiredDate);
+            Assert.Equal((1200d, "Chiller 1"), (saved.Reading, saved.Asset.Description));
+            var values = saved.CustomFields.ToDictionary(c => c.Field, c => c.Value);
+            Assert.Equal(day.ToString("yyyy-MM-dd 00:00:00:000"), values[8]);
+            Assert.Equal(day.AddHours(21).AddMinutes(5).ToString("yyyy-MM-dd HH:mm:ss:fff"), values[7]);
+            Assert.Equal(("true", "3", "12.5"), (values[3], values[4], values[5]));
+        }
     }
 }

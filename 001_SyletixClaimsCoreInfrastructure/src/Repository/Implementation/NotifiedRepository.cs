@@ -42,10 +42,10 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
             // The delete and the insert run in one transaction, so a failure leaves the previous
             // rows in place.
             await this._db.RunInTransactionAsync(
-                async (_db) =>
+                (_db) =>
                 {
-                    await this.DbSet().Where(w => w.Entity == typeString)
-                        .DeleteAsync();
+                    _db.Table<Notified>().Where(w => w.Entity == typeString)
+                        .Delete();
                     _db.Insert(notified);
                 });
         }

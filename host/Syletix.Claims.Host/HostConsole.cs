@@ -10,7 +10,10 @@ using System.Windows.Input;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Acr.UserDialogs;
 using Shiny;
+using Syletix.Claims.Core.Infrastructure.Localization;
+using Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest;
 using Shiny.Notifications;
 
 namespace Syletix.Claims.Host
@@ -60,7 +63,7 @@ namespace Syletix.Claims.Host
                     Show();
                     break;
                 case "back":
-                    await HostSetup.Navigation.Close(Current);
+                    await Back();
                     break;
                 case "notify":
                     var sent = ShinyHost.Resolve<INotificationManager>() is NotificationManager manager ? manager.Sent.LastOrDefault() : null;
@@ -138,6 +141,25 @@ namespace Syletix.Claims.Host
             await Wait(() => command is MvxAsyncCommandBase asyncCommand
                 ? asyncCommand.ExecuteAsync(argument)
                 : Task.Run(() => command.Execute(argument)));
+        }
+
+        /// <summary>
+        /// The work request's screen and its tabs are one activity on Android, whose back button asks
+        /// before leaving it; any other screen just closes.
+        /// </summary>
+        private async Task Back()
+        {
+            var root = HostSetup.Navigation.OpenViewModels.LastOrDefault(vm => vm is WorkRequestRootViewModel);
+            var tabs = new[] { typeof(WorkRequestRootViewModel), typeof(WorkRequestViewModel), typeof(WorkRequestDetailsViewModel), typeof(WorkRequestStateListViewModel),
+                typeof(WorkRequestAttachmentsViewModel), typeof(WorkRequestCommentsSolutionViewModel), typeof(WorkRequestVoucherListViewModel), typeof(WorkRequestAlarmListViewModel) };
+            if (root == null || !tabs.Contains(Current.GetType()))
+            {
+                await HostSetup.Navigation.Close(Current);
+                return;
+            }
+
+            if (await UserDialogs.Instance.ConfirmAsync(AppResources.WillLoseChangesQuestion, null, AppResources.Yes, AppResources.No))
+                await HostSetup.Navigation.Close(root);
         }
 
         private async Task Wait(Func<Task> start)

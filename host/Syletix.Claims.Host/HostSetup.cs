@@ -40,6 +40,7 @@ namespace Syletix.Claims.Host
             ioc.RegisterSingleton<IMvxNavigationService>(Navigation);
             ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
             ioc.RegisterSingleton<ILoggerFactory>(new LoggerFactory());
+            ZXing.Mobile.MobileBarcodeScanner.ScannerClosed = () => Navigation.BringToFront(Navigation.Current);
 
             ShinyHost.Init(new SyletixShinyStartup());
             ioc.RegisterSingleton<INotificationManager>(ShinyHost.Resolve<INotificationManager>());

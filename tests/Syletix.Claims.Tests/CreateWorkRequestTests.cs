@@ -171,5 +171,78 @@ namespace Syletix.Claims.Tests
             Assert.Equal(day.AddHours(21).AddMinutes(5).ToString("yyyy-MM-dd HH:mm:ss:fff"), values[7]);
             Assert.Equal(("true", "3", "12.5"), (values[3], values[4], values[5]));
         }
+
+        [Fact]
+        public async Task SavedRequestIsNumberedOnTheServerAndListedAfterSynchronization()
+        {
+            var form = await Form("air");
+            await Find("FindEquipmentCommand", "Lobby lights");
+            form.CustomFields.Single(c => c.Field == 1).Value = "555-0101";
+            var shift = form.CustomFieldFindItem(form.CustomFields.ToList().FindIndex(c => c.Field == 2));
+            await Screen<EntityFinderViewModel>();
+            await Run("show", "run ItemSelectedCommand #Items.2");
+            await shift;
+            await Use<WorkRequestAlarmListViewModel>();
+            await Run("run NewAlarmCommand", "set User Maria Perez", "set Phone 555-1234", "run SaveCommand");
+            await Use<WorkRequestAttachmentsViewModel>();
+            ((MediaImplementation)CrossMedia.Current).Answer = _ => File("quote");
+            await Run("run PickFileCommand");
+            await Use<WorkRequestViewModel>();
+            await Run("run SaveCommand");
+            var list = await Screen<WorkRequestAllListViewModel>();
+            await WaitFor(() => list.Items?.FirstOrDefault()?.NumberString == "New");
+            Assert.Empty(Store.Data.WorkRequests.Where(w => w.AssetId == 303 && w.Number > 105));
+
+            await Run("run ForceSynchronizationCommand");
+            var item = list.Items.Single(i => i.Number > 105);
+            var server = Store.Data.WorkRequests.Single(w => w.Id == item.Id);
+            Assert.Equal((item.Number, "Lobby lights", AirConditioning), (server.Number, server.Asset, server.CategoryId));
+            Assert.Equal(new[] { "1:555-0101", "2:Night" }, server.CustomFields.Select(c => $"{c.Field}:{c.Value}").OrderBy(c => c));
+            Assert.Equal(("Maria Perez", "555-1234"), (server.Alarms.Single().User, server.Alarms.Single().Phone));
+            Assert.Equal("quote", System.Text.Encoding.UTF8.GetString(Store.Data.Files[server.Attachments.Single().Id]));
+
+            // The attachment now comes from the server.
+            await Run("show", $"run ItemSelectedCommand #Items.{list.Items.IndexOf(item)}");
+            await (await Screen<WorkRequestRootViewModel>()).ShowInitialViewModelsCommand.ExecuteAsync(null);
+            await Use<WorkRequestAttachmentsViewModel>();
+            TakeOutput();
+            await Run("run ItemSelectedCommand #Items.0");
+            var path = TakeOutput().Split(": ").Last().Trim();
+            Assert.Equal("quote", System.IO.File.ReadAllText(path));
+        }
+
+        [Fact]
+        public async Task EntityFinderSearchesSelectsScansAndSelectsSeveral()
+        {
+            Store.Data.FieldConfiguration.Add(new FieldConfiguration(0, "Colours", 11, 6, 5, "Red;Green;Blue", true, true, true, null));
+            var form = await Form("elev");
+
+            await Run("run FindUrgencyCommand");
+            var finder = await Screen<EntityFinderViewModel>();
+            Assert.False(finder.ShowQRScanner);
+            await Run("set SearchTerm urg");
+            Assert.Equal("Urgent", finder.Items.Single().Description);
+            await Run("show", "run ItemSelectedCommand #Items.0");
+            await WaitFor(() => form.SelectedUrgency?.Description == "Urgent");
+
+            await Run("run FindEquipmentCommand");
+            finder = await Screen<EntityFinderViewModel>();
+            Assert.True(finder.ShowQRScanner);
+            Assert.Equal(new[] { "Chiller 1", "Lobby lights" }, finder.Items.Select(i => i.Description));
+            var codes = new Queue<string>(new[] { "XX-99", "https://assets.example/a?key=LT-01" });
+            MobileBarcodeScanner.Answer = _ => codes.Count > 0 ? codes.Dequeue() : null;
+            await Run("run ScanQR");
+            await WaitFor(() => form.SelectedAsset?.Description == "Lobby lights");
+            Assert.Same(form, Console.Current);
+
+            var colours = form.CustomFieldFindItem(form.CustomFields.ToList().FindIndex(c => c.Field == 6));
+            finder = await Screen<EntityFinderViewModel>();
+            await Run("show", "run EnterSelectMultipleCommand", "run ItemSelectedCommand #Items.0", "run ItemSelectedCommand #Items.1",
+                "run ItemSelectedCommand #Items.1", "run ItemSelectedCommand #Items.2");
+            Assert.Equal(new[] { "Blue", "Red" }, finder.SelectedItems.Select(v => v.Description));
+            await Run("run ConfirmCommand");
+            await colours;
+            Assert.Equal(new[] { "Blue", "Red" }, form.CustomFields.Single(c => c.Field == 6).Values.Select(v => v.Description));
+        }
     }
 }

@@ -116,6 +116,14 @@ namespace Syletix.Claims.Tests
 
             await Use<WorkRequestStateListViewModel>();
             Assert.NotNull(Current<WorkRequestStateListViewModel>());
+
+            // Back from a tab asks before leaving: No stays, Yes closes the request and its tabs.
+            Answers.Enqueue("n");
+            await Run("back");
+            Assert.NotNull(Current<WorkRequestStateListViewModel>());
+            Answers.Enqueue("y");
+            await Run("back");
+            Assert.DoesNotContain(root, HostSetup.Navigation.OpenViewModels);
         }
 
         [Fact]
@@ -129,6 +137,7 @@ namespace Syletix.Claims.Tests
             Assert.True(details.WorkRequest.CanEditDetails);
 
             await Use<WorkRequestRootViewModel>();
+            Answers.Enqueue("y");
             await Run("back");
             await OpenRequest(1001);
             details = Tab<WorkRequestDetailsViewModel>();

@@ -55,12 +55,12 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
                 } else
                 {
                     // Only Description is lowered; Type.Description and Key are compared as
-                    // stored, so their uppercase text never matches. Key may be null, Description
-                    // and Type may not.
+                    // stored, so their uppercase text never matches. Key and Type may be null
+                    // (parameters and field options carry no entity Type), Description may not.
                     Items = _allItems.Where(g => 
                                                 g.Description.ToLower().Contains(_searchTerm.ToLower())
                                                 ||
-                                                g.Type.Description.Contains(_searchTerm.ToLower())
+                                                (g.Type != null && g.Type.Description.Contains(_searchTerm.ToLower()))
                                                 ||
                                                 (g.Key != null && g.Key.Contains(_searchTerm.ToLower()))
                                              ).OrderBy(x => x.Description).ToList();

@@ -98,15 +98,15 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
         /// </summary>
         public IMvxAsyncCommand<AttachmentDto> ItemSelectedCommand => new MvxAsyncCommand<AttachmentDto>(async (item) =>
         {
-            if (item.State == SynchronizationState.New)
-                return;
-
-            var attachment = await ResponseBuilder.ExecuteAsync(() => _attachmentService.Download(item.Id));
-            if (attachment?.FilePath != null)
+            if (item.State != SynchronizationState.New)
             {
+                var attachment = await ResponseBuilder.ExecuteAsync(() => _attachmentService.Download(item.Id));
+                if (attachment?.FilePath == null)
+                    return;
                 item.FilePath = attachment.FilePath;
-                await UserDialogs.Instance.AlertAsync(attachment.FilePath, attachment.Name, AppResources.Ok);
             }
+
+            await UserDialogs.Instance.AlertAsync(item.FilePath, item.Name, AppResources.Ok);
         });
 
         public IMvxAsyncCommand Close => new MvxAsyncCommand(async () => await _navigationService.Close(this));

@@ -117,6 +117,7 @@ namespace Syletix.Claims.Tests
             StopTimers();
             await Server.StopAsync();
             await Server.DisposeAsync();
+            try { Directory.Delete(_dataFolder, true); } catch (IOException) { }
         }
     }
 }

@@ -167,7 +167,13 @@ namespace Syletix.Claims.Host
             // Renewed before the command starts: a command may open its screen before it first awaits.
             var changed = _screenChanged = NewSignal();
             var task = start();
-            await Task.WhenAny(task, changed.Task);
+            // A command that opens several screens (such as tabs) is followed until they settle.
+            while (await Task.WhenAny(task, changed.Task) == changed.Task)
+            {
+                changed = _screenChanged = NewSignal();
+                if (await Task.WhenAny(task, changed.Task, Task.Delay(300)) != changed.Task)
+                    break;
+            }
             if (task.IsFaulted)
                 _out.WriteLine($"error: {task.Exception.GetBaseException().Message}");
         }

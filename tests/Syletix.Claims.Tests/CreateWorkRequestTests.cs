@@ -22,12 +22,6 @@ namespace Syletix.Claims.Tests
 {
     public class CreateWorkRequestTests : HostTest
     {
-        private async Task<T> Use<T>() where T : class, IMvxViewModel
-        {
-            await Run($"use {HostSetup.Navigation.OpenViewModels.ToList().FindLastIndex(vm => vm is T)}");
-            return Current<T>();
-        }
-
         private async Task<T> Screen<T>() where T : class, IMvxViewModel
         {
             await WaitFor(() => Current<T>() != null);
@@ -36,11 +30,7 @@ namespace Syletix.Claims.Tests
 
         private async Task NewRequest()
         {
-            await SignIn();
-            await Run("run NavigateToHomeCommand");
-            await WaitFor(() => new[] { "WorkRequestService", "CategoryService", "AssetService", "FieldConfigurationService" }.All(Preferences.ContainsKey));
-            await Current<WorkRequestListRootViewModel>().ShowInitialViewModelsCommand.ExecuteAsync(null);
-            await WaitFor(() => Current<WorkRequestAllListViewModel>()?.User != null);
+            await OpenLists();
             await Run("run NewWorkRequestCommand");
         }
 

@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using MvvmCross.ViewModels;
+using Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest.List;
 using Syletix.Claims.Host;
 using Xamarin.Essentials;
 using Xunit;
@@ -88,6 +89,25 @@ namespace Syletix.Claims.Tests
         protected async Task SignIn(string username = "admin", string password = "admin123")
         {
             await Run("run GoToNextStep", $"set Username {username}", $"set Password {password}", "run Login");
+        }
+
+        /// <summary>Brings the last open screen of type T to the front; returns it.</summary>
+        protected async Task<T> Use<T>() where T : class, IMvxViewModel
+        {
+            await Run($"use {HostSetup.Navigation.OpenViewModels.ToList().FindLastIndex(vm => vm is T)}");
+            return Current<T>();
+        }
+
+        /// <summary>Signs in, goes home, waits for the first synchronisation and opens the five list tabs; returns the tab the root chose.</summary>
+        protected async Task<int> OpenLists(string username = "admin", string password = "admin123")
+        {
+            await SignIn(username, password);
+            await Run("run NavigateToHomeCommand");
+            await WaitFor(() => new[] { "WorkRequestService", "CategoryService", "AssetService", "FieldConfigurationService", "ParameterService", "WorkRequestAccordanceConfigurationService" }.All(Preferences.ContainsKey));
+            var tab = -1;
+            await Current<WorkRequestListRootViewModel>().ShowInitialViewModelsCommand.ExecuteAsync(i => tab = i);
+            await WaitFor(() => HostSetup.Navigation.OpenViewModels.OfType<WorkRequestBaseListViewModel>().All(l => l.Items != null && l.User != null));
+            return tab;
         }
 
         protected static async Task WaitFor(Func<bool> condition, int seconds = 20)

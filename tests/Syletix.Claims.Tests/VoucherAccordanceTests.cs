@@ -20,24 +20,6 @@ namespace Syletix.Claims.Tests
 {
     public class VoucherAccordanceTests : HostTest
     {
-        /// <summary>Signs in, goes home, waits for the first sync and opens the five list tabs.</summary>
-        private async Task OpenLists()
-        {
-            await SignIn();
-            await Run("run NavigateToHomeCommand");
-            await WaitFor(() => new[] { "WorkRequestService", "WorkRequestAccordanceConfigurationService", "ParameterService" }.All(Preferences.ContainsKey));
-            await Current<WorkRequestListRootViewModel>().ShowInitialViewModelsCommand.ExecuteAsync(null);
-            await WaitFor(() => HostSetup.Navigation.OpenViewModels.OfType<WorkRequestBaseListViewModel>().All(l => l.Items != null));
-        }
-
-        /// <summary>Brings the open screen of type T to the front and shows it.</summary>
-        private async Task<T> Use<T>() where T : class, IMvxViewModel
-        {
-            var open = HostSetup.Navigation.OpenViewModels.ToList();
-            await Run($"use {open.FindLastIndex(vm => vm is T)}");
-            return Current<T>();
-        }
-
         private static int Index(WorkRequestBaseListViewModel list, int id) => list.Items.ToList().FindIndex(i => i.Id == id);
 
         [Fact]

@@ -19,18 +19,6 @@ namespace Syletix.Claims.Tests
 
         private static int[] Ids(WorkRequestBaseListViewModel list) => list.Items.Select(i => i.Id).ToArray();
 
-        /// <summary>Signs in, goes home, waits for the first sync, opens the five tabs; returns the tab chosen.</summary>
-        private async Task<int> OpenLists(string user = "admin", string password = "admin123")
-        {
-            await SignIn(user, password);
-            await Run("run NavigateToHomeCommand");
-            await WaitFor(() => new[] { "WorkRequestService", "FieldConfigurationService", "CategoryService" }.All(Preferences.ContainsKey));
-            var tab = -1;
-            await Current<WorkRequestListRootViewModel>().ShowInitialViewModelsCommand.ExecuteAsync(i => tab = i);
-            await WaitFor(() => HostSetup.Navigation.OpenViewModels.OfType<WorkRequestBaseListViewModel>().All(l => l.Items != null && l.User != null));
-            return tab;
-        }
-
         /// <summary>Taps the request on the All tab and opens the root's tabs.</summary>
         private async Task<WorkRequestRootViewModel> OpenRequest(int id)
         {
@@ -39,8 +27,6 @@ namespace Syletix.Claims.Tests
             await root.ShowInitialViewModelsCommand.ExecuteAsync((v, a, s, at, d, c) => _tabs = new[] { v, a, s, at, d, c });
             return root;
         }
-
-        private Task Use<T>() where T : class => Run($"use {HostSetup.Navigation.OpenViewModels.ToList().IndexOf(Tab<T>() as MvvmCross.ViewModels.IMvxViewModel)}");
 
         [Fact]
         public async Task ListsShowEachStageSearchFilterAndRefresh()

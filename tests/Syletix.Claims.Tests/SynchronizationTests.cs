@@ -82,6 +82,28 @@ namespace Syletix.Claims.Tests
         }
 
         [Fact]
+        public async Task OverlappingSynchronizationsStoreEachChildRowAndNotifyOnce()
+        {
+            await SignIn();
+            var synchronization = Get<ISynchronizationService>();
+            // The server answers neither run until both have asked, as a slow network would.
+            await Store.Locked(() =>
+            {
+                var runs = Task.WhenAll(synchronization.Synchronize(true), synchronization.Synchronize(true));
+                Thread.Sleep(1000);
+                return runs;
+            });
+
+            var requests = Store.Data.WorkRequests;
+            Assert.Equal(requests.Sum(w => w.States.Count), (await Get<IWorkRequestStateRepository>().GetAll()).Count);
+            Assert.Equal(requests.Sum(w => w.Alarms.Count), (await Get<IWorkRequestAlarmRepository>().GetAll()).Count);
+            Assert.Equal(requests.Sum(w => w.Attachments.Count), (await Get<IAttachmentRepository>().GetAll()).Count);
+            Assert.Equal(requests.Sum(w => w.Vouchers.Count), (await Get<IWorkRequestVoucherRepository>().GetAll()).Count);
+            Assert.Equal(requests.Sum(w => w.Accordances.Count), (await Get<IWorkRequestAccordanceRepository>().GetAll()).Count);
+            Same(requests.Select(w => w.Id.ToString()), Sent.Select(n => n.Payload["id"]));
+        }
+
+        [Fact]
         public async Task OfflineModeMakesNoServerCallsAndKeepsTheLocalData()
         {
             await SignIn();

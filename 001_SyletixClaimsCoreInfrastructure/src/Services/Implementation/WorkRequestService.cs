@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Syletix.Claims.Core.FwkMobile.Services;
 using Syletix.Claims.Core.Infrastructure.Localization;
@@ -37,6 +38,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
         private readonly ICategoryService _categoryService;
         private readonly ILabelService _labelService;
         private readonly INotificationService _notificationService;
+        private readonly SemaphoreSlim _synchronizing = new SemaphoreSlim(1, 1);
 
         public WorkRequestService(IWorkRequestRepository workRequestRepository,
             IWorkRequestAlarmRepository workRequestAlarmRepository,
@@ -67,9 +69,23 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
         /// Sends the local changes in one batch, then replaces the synchronized rows and their
         /// child rows with the server's list. A request whose own result reports a failure stays
         /// unsynchronized, keeps its local rows and is sent again next time; the failure messages
-        /// become this service's last error.
+        /// become this service's last error. The timers, the worker and a refresh each start one,
+        /// so one run at a time goes through, and a later one starts from what the earlier stored.
         /// </summary>
         public override async Task<bool> Synchronize(bool forceSync, CurrentlySyncing currentlySyncing = null)
+        {
+            await _synchronizing.WaitAsync();
+            try
+            {
+                return await Run(forceSync);
+            }
+            finally
+            {
+                _synchronizing.Release();
+            }
+        }
+
+        private async Task<bool> Run(bool forceSync)
         {
             return await ExecuteService(async () =>
             {

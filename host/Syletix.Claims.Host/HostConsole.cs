@@ -19,13 +19,14 @@ using Shiny.Notifications;
 namespace Syletix.Claims.Host
 {
     /// <summary>
-    /// Typed lines in place of taps: show, set, run, screens, use, back and notify.
+    /// Typed lines in place of taps: show, set, run, expand, screens, use, back and notify.
     /// </summary>
     public class HostConsole
     {
         private readonly TextWriter _out;
         private readonly Dictionary<string, IList> _lists = new Dictionary<string, IList>();
         private TaskCompletionSource<bool> _screenChanged = NewSignal();
+        private HostTree _tree;
 
         public HostConsole(TextWriter output)
         {
@@ -53,6 +54,10 @@ namespace Syletix.Claims.Host
                 case "run":
                     await Run(parts[1], parts.Length > 2 ? parts[2] : null);
                     break;
+                case "expand":
+                    Tree(Current.GetType().GetProperty("Items")?.GetValue(Current))?.Toggle(int.Parse(parts[1]));
+                    Show();
+                    break;
                 case "screens":
                     var open = HostSetup.Navigation.OpenViewModels;
                     for (var i = 0; i < open.Count; i++)
@@ -73,7 +78,7 @@ namespace Syletix.Claims.Host
                         await Wait(() => ShinyHost.Resolve<INotificationDelegate>().OnEntry(new NotificationResponse(sent)));
                     break;
                 default:
-                    _out.WriteLine("commands: show | set NAME VALUE | run COMMAND [ARG|#n|#LIST.n] | screens | use N | back | notify | quit");
+                    _out.WriteLine("commands: show | set PATH VALUE | run COMMAND|METHOD [ARG…|#n|#LIST.n] | expand N | screens | use N | back | notify | quit");
                     break;
             }
         }
@@ -106,10 +111,12 @@ namespace Syletix.Claims.Host
                 }
                 else if (value is IList list && !(value is Array))
                 {
-                    _lists[property.Name] = list;
+                    // Items with children are shown as the tree control's rows, one line a row.
+                    var rows = property.Name == "Items" ? Tree(list)?.Rows : null;
+                    _lists[property.Name] = list = rows?.Select(row => row.Content).ToList() ?? list;
                     _out.WriteLine($"{property.Name}: {list.Count}");
                     for (var i = 0; i < list.Count; i++)
-                        _out.WriteLine($"  #{i} {Describe(list[i])}");
+                        _out.WriteLine($"  #{i} {(rows == null ? "" : Row(rows[i]))}{Describe(list[i])}");
                 }
                 else
                 {
@@ -118,10 +125,36 @@ namespace Syletix.Claims.Host
             }
         }
 
-        private void Set(string name, string text)
+        /// <summary>
+        /// Sets a property, or one along a dotted path whose number steps index a list
+        /// (WorkRequest.Observations, CustomFields.1.Value).
+        /// </summary>
+        private void Set(string path, string text)
         {
-            var property = Current.GetType().GetProperty(name);
-            property.SetValue(Current, Argument(text, property.PropertyType));
+            object target = Current;
+            var steps = path.Split('.');
+            foreach (var step in steps.SkipLast(1))
+                target = int.TryParse(step, out var index) ? ((IList)target)[index] : target.GetType().GetProperty(step).GetValue(target);
+            var property = target.GetType().GetProperty(steps[^1]);
+            property.SetValue(target, Argument(text, property.PropertyType));
+        }
+
+        /// <summary>
+        /// The tree control's rows over items that have children, built anew when the items are
+        /// replaced (as by a search); null for other items.
+        /// </summary>
+        private HostTree Tree(object items)
+        {
+            if (!(items is IList list) || !list.Cast<object>().Any(item => item?.GetType().GetProperty("Children") != null))
+                return null;
+            if (_tree?.Source != list)
+                _tree = new HostTree(list);
+            return _tree;
+        }
+
+        private static string Row(Syncfusion.TreeView.Engine.TreeViewNode node)
+        {
+            return new string(' ', 2 * node.Level) + (!node.HasChildNodes ? "    " : node.IsExpanded ? "[-] " : "[+] ");
         }
 
         /// <summary>
@@ -133,7 +166,7 @@ namespace Syletix.Claims.Host
             var command = Current.GetType().GetProperty(name)?.GetValue(Current) as ICommand;
             if (command == null)
             {
-                _out.WriteLine($"no command {name}");
+                await Call(name, text);
                 return;
             }
 
@@ -141,6 +174,39 @@ namespace Syletix.Claims.Host
             await Wait(() => command is MvxAsyncCommandBase asyncCommand
                 ? asyncCommand.ExecuteAsync(argument)
                 : Task.Run(() => command.Execute(argument)));
+        }
+
+        /// <summary>
+        /// Calls a public method that a view calls on its view model (a rating, a swipe, a custom
+        /// field's row), with one argument a word, the last taking the rest of the line. A returned
+        /// task is followed like a command, and a returned value is printed.
+        /// </summary>
+        private async Task Call(string name, string text)
+        {
+            var vm = Current;
+            var words = text?.Split(' ', StringSplitOptions.RemoveEmptyEntries).Length ?? 0;
+            var method = vm.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => m.Name == name && !m.IsSpecialName).OrderBy(m => Math.Abs(m.GetParameters().Length - words)).FirstOrDefault();
+            if (method == null)
+            {
+                _out.WriteLine($"no command {name}");
+                return;
+            }
+
+            var parameters = method.GetParameters();
+            var values = parameters.Length == 0 ? new string[0] : text?.Split(' ', parameters.Length, StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
+            var arguments = parameters.Select((p, i) => Argument(values.ElementAtOrDefault(i), p.ParameterType)).ToArray();
+            await Wait(async () =>
+            {
+                var result = await Task.Run(() => method.Invoke(vm, arguments));
+                if (result is Task task)
+                {
+                    await task;
+                    result = method.ReturnType.IsGenericType ? method.ReturnType.GetProperty("Result").GetValue(task) : null;
+                }
+                if (method.ReturnType != typeof(void) && method.ReturnType != typeof(Task))
+                    _out.WriteLine($"{name} = {Describe(result)}");
+            });
         }
 
         /// <summary>
@@ -174,6 +240,10 @@ namespace Syletix.Claims.Host
                 if (await Task.WhenAny(task, changed.Task, Task.Delay(300)) != changed.Task)
                     break;
             }
+            // A screen still opening, such as the next picker of a command that the closed screen
+            // handed back to, is waited for (ten seconds at most).
+            for (var i = 0; i < 200 && HostSetup.Navigation.Opening; i++)
+                await Task.Delay(50);
             if (task.IsFaulted)
                 _out.WriteLine($"error: {task.Exception.GetBaseException().Message}");
         }

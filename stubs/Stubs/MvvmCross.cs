@@ -614,6 +614,10 @@ namespace MvvmCross.Navigation
         private readonly List<IMvxViewModel> _open = new List<IMvxViewModel>();
         private readonly Dictionary<IMvxViewModel, Entry> _entries = new Dictionary<IMvxViewModel, Entry>(ReferenceEqualityComparer.Instance);
         private IMvxViewModel _current;
+        private int _opening;
+
+        /// <summary>Host hook: a view model is being created and initialised, not shown yet.</summary>
+        public bool Opening => Volatile.Read(ref _opening) > 0;
 
         /// <summary>Host hook: a view model was shown (after ViewAppeared).</summary>
         public event Action<IMvxViewModel> Shown;
@@ -700,6 +704,19 @@ namespace MvvmCross.Navigation
             => Task.FromResult(CloseCore(viewModel, true, result));
 
         private async Task<Entry> Show(Type viewModelType, Action<IMvxViewModel> prepareWithParameter)
+        {
+            Interlocked.Increment(ref _opening);
+            try
+            {
+                return await ShowCore(viewModelType, prepareWithParameter);
+            }
+            finally
+            {
+                Interlocked.Decrement(ref _opening);
+            }
+        }
+
+        private async Task<Entry> ShowCore(Type viewModelType, Action<IMvxViewModel> prepareWithParameter)
         {
             if (viewModelType == null || !typeof(IMvxViewModel).IsAssignableFrom(viewModelType))
                 throw new ArgumentException($"{viewModelType?.FullName} is not a view model", nameof(viewModelType));

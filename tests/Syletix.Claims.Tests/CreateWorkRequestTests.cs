@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ClaimsApi;
 using MvvmCross;
@@ -34,10 +35,21 @@ namespace Syletix.Claims.Tests
             await Run("run NewWorkRequestCommand");
         }
 
-        private async Task<WorkRequestViewModel> Form(string category)
+        /// <summary>The form of a new request; without a location the seed's location sheet is turned off.</summary>
+        private async Task<WorkRequestViewModel> Form(string category, string location = null)
         {
+            if (location == null)
+            {
+                Store.Data.SystemConfiguration.RemoveAll(s => s.SystemParameterId == 77);
+                Store.Data.SystemConfiguration.Add(new SystemConfiguration(77, false, "0"));
+            }
             await NewRequest();
             await Run($"set SearchTerm {category}", "show", "run ItemSelectedCommand #0");
+            if (location != null)
+            {
+                await WaitFor(() => Current<LayoutViewModel>()?.Initialized == true);
+                await Run($"set SearchTerm {location}", "show", "run ItemSelectedCommand #0");
+            }
             await (await Screen<WorkRequestRootViewModel>()).ShowInitialViewModelsCommand.ExecuteAsync(null);
             return await Use<WorkRequestViewModel>();
         }
@@ -67,33 +79,47 @@ namespace Syletix.Claims.Tests
             return path;
         }
 
+        /// <summary>The tree rows of the last show: indent, expander and description.</summary>
+        private string[] Rows() => Regex.Matches(TakeOutput().Split("== ").Last(), @"#\d+ ( *(?:\[[+-]\] )?)\w+ \{ .*?Description=(.*?), \w+=")
+            .Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
+
         private static FieldConfiguration Field(int field, int? custom, int? type, bool view, bool required, bool elevators = false)
             => new(field, "F" + custom, 11, custom, type, "Red;Green;Blue", view, view, required, elevators ? Guid.Parse("c1000000-0000-0000-0000-000000000003") : null);
 
         [Fact]
-        public async Task NewRequestGoesThroughCategoryAndLocationPickersToTheRoot()
+        public async Task NewRequestPicksItsCategoryAndLocationFromTheirTrees()
         {
-            Store.Data.SystemConfiguration.RemoveAll(s => s.SystemParameterId == 77);
-            Store.Data.SystemConfiguration.Add(new SystemConfiguration(77, true, "1"));
             Store.Data.Categories.Add(new Category(Guid.NewGuid(), Guid.Parse("c1000000-0000-0000-0000-000000000001"), 4, "Help desk", true, "https://help.example/x", false, false, false, false, null, new List<CategoryDetail>()));
             await NewRequest();
 
             var picker = await Screen<WorkRequestCategoryViewModel>();
-            Assert.Equal(4, picker.Items.Single().Children.Count);
-            await Run("set SearchTerm help", "show", "run ShowDescriptionCommand #0", "run ItemSelectedCommand #0");
+            await Run("show");
+            Assert.Equal(new[] { "[+] Building services" }, Rows());
+            await Run("expand 0");
+            Assert.Equal(new[] { "[-] Building services", "      Air conditioning", "      Elevators", "      Lighting", "      Help desk" }, Rows());
+
+            // A held row shows its description; a link category opens its page and the sheet stays.
+            await Run("run ShowDescriptionCommand #Items.4", "run ItemSelectedCommand #Items.4");
             Assert.Contains("https://help.example/x", Browser.Opened);
             Assert.Contains("[alert] Help desk", TakeOutput());
             Assert.Same(picker, Console.Current);
 
-            await Run("set SearchTerm AIR", "show", "run ItemSelectedCommand #0");
+            // A search's matches replace the rows; clearing it shows the tree again.
+            await Run("set SearchTerm elev", "show");
+            Assert.Equal(new[] { "    Elevators" }, Rows());
+            await Run("set SearchTerm", "show", "expand 0", "run ItemSelectedCommand #Items.2");
+
             var layouts = await Screen<LayoutViewModel>();
             await WaitFor(() => layouts.Initialized);
-            Assert.Equal(new[] { "Building A", "Building B" }, layouts.Items.Single().Children.Select(l => l.Description));
-            await Run("set SearchTerm building b", "show", "run ItemSelectedCommand #0");
+            await Run("show", "expand 0", "expand 1");
+            Assert.Equal(new[] { "[-] Main plant", "  [-] Building A", "        Building A, floor 1" }, Rows());
+            await Run("expand 0");
+            Assert.Equal(new[] { "[+] Main plant" }, Rows());
+            await Run("expand 0", "run ItemSelectedCommand #Items.2");
 
             var request = (await Screen<WorkRequestRootViewModel>()).WorkRequest;
-            Assert.Equal((true, "Building B", "Air conditioning"), (request.IsNew, request.Layout.Description, request.Category.Description));
-            Assert.Equal((2, 3, 2, 1), (request.Category.Layout.Count, request.Category.UrgencyLevels.Count, request.Category.Projects.Count, request.Category.AssetTypes.Count));
+            Assert.Equal((true, "Building A, floor 1", "Elevators"), (request.IsNew, request.Layout.Description, request.Category.Description));
+            Assert.Equal((2, 3, 1, 1), (request.Category.Layout.Count, request.Category.UrgencyLevels.Count, request.Category.Projects.Count, request.Category.AssetTypes.Count));
         }
 
         [Fact]
@@ -107,7 +133,7 @@ namespace Syletix.Claims.Tests
             Assert.Equal("Normal", form.SelectedUrgency.Description);
 
             var day = DateTime.Today.AddDays(2);
-            foreach (var answer in new[] { $"{day:yyyy-MM-dd}", "08:15", $"{day:yyyy-MM-dd}", $"{day:yyyy-MM-dd}", "21:05" })
+            foreach (var answer in new[] { $"{day:yyyy-MM-dd}", "08:15", $"{day:yyyy-MM-dd}" })
                 Answers.Enqueue(answer);
             await Run("run OnDatePickerCommand", "run OnTimePickerCommand");
             Assert.Equal(($"{day:dd/MM/yyyy}", "08:15"), (form.Date, form.Time));
@@ -126,21 +152,24 @@ namespace Syletix.Claims.Tests
             await Refused("Odometer value");
             await Refused("F8", "set OdometerValue 1200");
 
-            int Index(int field) => form.CustomFields.ToList().FindIndex(c => c.Field == field);
-            form.CustomFieldDatePicker(Index(8));
-            form.CustomFieldDatePicker(Index(7));
-            await form.CustomFieldSetValidation(Index(3), true);
+            await Run($"run CustomFieldDatePicker {form.CustomFields.ToList().FindIndex(c => c.Field == 8)}");
             var saved = await Save(false);
             Assert.Equal((day.AddHours(8.25), 1200d, "Chiller 1"), (saved.RequiredDate, saved.Reading, saved.Asset.Description));
-            var values = saved.CustomFields.ToDictionary(c => c.Field, c => c.Value);
-            Assert.Equal(($"{day:yyyy-MM-dd} 00:00:00:000", $"{day:yyyy-MM-dd} 21:05:00:000", "true"), (values[8], values[7], values[3]));
+            Assert.Equal($"{day:yyyy-MM-dd} 00:00:00:000", saved.CustomFields.Single(c => c.Field == 8).Value);
         }
 
         [Fact]
         public async Task SavedRequestIsNumberedOnTheServerAndListedAfterSynchronization()
         {
-            var form = await Form("air");
-            form.CustomFields.Single(c => c.Field == 1).Value = "555-0101";
+            var form = await Form("air", "building b");
+            // Each type of custom field, filled as its row on the form fills it.
+            int Index(int field) => form.CustomFields.ToList().FindIndex(c => c.Field == field);
+            foreach (var answer in new[] { "2026-03-01", "2026-03-02", "07:45" })
+                Answers.Enqueue(answer);
+            await Run($"set CustomFields.{Index(1)}.Value 555-0101", $"set CustomFields.{Index(11)}.Value 3", $"set CustomFields.{Index(12)}.Value 21.5",
+                $"run CustomFieldSetValidation {Index(10)} true", $"run CustomFieldDatePicker {Index(14)}", $"run CustomFieldDatePicker {Index(15)}",
+                $"run CustomFieldFindItem {Index(2)}", "show", "run ItemSelectedCommand #Items.2",
+                $"run CustomFieldFindItem {Index(13)}", "run EnterSelectMultipleCommand", "show", "run ItemSelectedCommand #Items.0", "run ItemSelectedCommand #Items.2", "run ConfirmCommand");
             await Use<WorkRequestAlarmListViewModel>();
             await Run("run NewAlarmCommand", "set User Maria Perez", "run SaveCommand");
             await Use<WorkRequestAttachmentsViewModel>();
@@ -153,7 +182,9 @@ namespace Syletix.Claims.Tests
             var item = Current<WorkRequestAllListViewModel>().Items.Single(i => i.Number > 105);
             var server = Store.Data.WorkRequests.Single(w => w.Id == item.Id);
             Assert.Equal((item.Number, "Lobby lights", "Air conditioning", "Maria Perez"), (server.Number, server.Asset, server.Category, server.Alarms.Single().User));
-            Assert.Equal("555-0101", server.CustomFields.Single(c => c.Field == 1).Value);
+            Assert.Equal(Guid.Parse("a1000000-0000-0000-0000-000000000003"), server.LayoutId);
+            Assert.Equal(new Dictionary<int, string> { [1] = "555-0101", [2] = "Night", [10] = "true", [11] = "3", [12] = "21.5", [13] = "Leak;Noise",
+                [14] = "2026-03-01 00:00:00:000", [15] = "2026-03-02 07:45:00:000" }, server.CustomFields.ToDictionary(c => c.Field, c => c.Value));
             Assert.Equal("quote", System.Text.Encoding.UTF8.GetString(Store.Data.Files[server.Attachments.Single().Id]));
         }
 
@@ -175,11 +206,9 @@ namespace Syletix.Claims.Tests
             Assert.Same(form, Console.Current);
 
             // Options sorted: Blue, Green, Red. The long press starts selecting several.
-            var colours = form.CustomFieldFindItem(form.CustomFields.ToList().FindIndex(c => c.Field == 6));
-            await Screen<EntityFinderViewModel>();
+            await Run($"run CustomFieldFindItem {form.CustomFields.ToList().FindIndex(c => c.Field == 6)}");
             await Run("show", "run EnterSelectMultipleCommand", "run ItemSelectedCommand #Items.0", "run ItemSelectedCommand #Items.1",
                 "run ItemSelectedCommand #Items.1", "run ItemSelectedCommand #Items.2", "run ConfirmCommand");
-            await colours;
             Assert.Equal(new[] { "Blue", "Red" }, form.CustomFields.Single(c => c.Field == 6).Values.Select(v => v.Description));
         }
 

@@ -91,15 +91,12 @@ namespace Syletix.Claims.Tests
             Assert.True(vm.ShowNextButton && !vm.ShowBackButton && !vm.ShowSaveButton);
 
             // The view reports each rating through OnRatingChanged.
-            vm.OnRatingChanged(5);
-            await Run("set Details Yes", "run NextCommand");
-            vm.OnRatingChanged(4);
-            await Run("run BackCommand");
+            await Run("run OnRatingChanged 5", "set Details Yes", "run NextCommand", "run OnRatingChanged 4", "run BackCommand");
             Assert.Equal((5.0, "Yes", "Was the problem solved? (1/3)"), (vm.Rating, vm.Details, vm.Title));
             await Run("run NextCommand", "run NextCommand");
             Assert.Equal((0.0, "Was the attention quick? (3/3)"), (vm.Rating, vm.Title));
             Assert.True(vm.ShowSaveButton && vm.ShowAccordanceType && !vm.ShowNextButton);
-            vm.OnRatingChanged(3);
+            await Run("run OnRatingChanged 3");
             Assert.Equal(20, vm.SelectedAccordance.Id);
 
             // The finder offers the types of the rating's group; one is picked.

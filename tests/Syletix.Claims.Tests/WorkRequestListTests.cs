@@ -81,8 +81,10 @@ namespace Syletix.Claims.Tests
             Assert.False(all.CanDelete);
 
             TakeOutput();
-            Assert.False(all.RemoveItemCommand(all.Items[0]));
-            Assert.Contains("You do not have permission", TakeOutput());
+            await Run("show", "run RemoveItemCommand #Items.0");
+            var output = TakeOutput();
+            Assert.Contains("You do not have permission", output);
+            Assert.Contains("RemoveItemCommand = False", output);
             Assert.Equal(new[] { 1005 }, Ids(all));
         }
 
@@ -116,15 +118,18 @@ namespace Syletix.Claims.Tests
         public async Task DetailsShowObservationsEditableOnlyWithoutWorkOrder()
         {
             await OpenLists();
-            await OpenRequest(1005);
+            await OpenRequest(1004);
             await Use<WorkRequestDetailsViewModel>();
             var details = Current<WorkRequestDetailsViewModel>();
-            Assert.Equal("Elevator A stopped between floors.", details.WorkRequest.Observations);
+            Assert.Equal("Elevator A door closes too slowly.", details.WorkRequest.Observations);
             Assert.True(details.WorkRequest.CanEditDetails);
 
-            await Use<WorkRequestRootViewModel>();
-            Answers.Enqueue("y");
-            await Run("back");
+            // Edited observations are saved with the request and sent at the next sync.
+            await Run("set WorkRequest.Observations Noise at night");
+            await Use<WorkRequestViewModel>();
+            await Run("run SaveCommand", "run ForceSynchronizationCommand");
+            Assert.Equal("Noise at night", Store.Data.WorkRequests.First(w => w.Id == 1004).Observations);
+
             await OpenRequest(1001);
             details = Tab<WorkRequestDetailsViewModel>();
             Assert.Equal("Chiller 1 makes a loud noise when it starts.", details.WorkRequest.Observations);
@@ -162,16 +167,18 @@ namespace Syletix.Claims.Tests
             var all = Current<WorkRequestAllListViewModel>();
             Assert.Equal(new[] { 1005, 1004 }, all.Items.Where(i => i.CanBeSwiped).Select(i => i.Id));
 
-            Assert.True(all.RemoveItemCommand(all.Items.First(i => i.Id == 1005)));
+            // A swipe takes the row away until the undo bar is used or dismissed.
+            await Run("show", "run RemoveItemCommand #Items.0");
             Assert.DoesNotContain(1005, Ids(all));
             await Run("run UndoCommand 1005");
             Assert.Equal(new[] { 1005, 1004, 1002, 1001, 1003 }, Ids(all));
+            await Run("show", "run RemoveItemCommand #Items.0", "run DeleteSwipedItemCommand #Items.0");
 
             // Row 0 of the filtered list is 1004.
             await Run("set SearchTerm High", "run DeleteRowCommand 0", "run ForceSynchronizationCommand");
             Assert.True(Store.Data.WorkRequests.First(w => w.Id == 1004).IsDeleted);
-            Assert.False(Store.Data.WorkRequests.First(w => w.Id == 1005).IsDeleted);
-            Assert.Equal(new[] { 1005, 1002, 1001, 1003 }, Ids(all));
+            Assert.True(Store.Data.WorkRequests.First(w => w.Id == 1005).IsDeleted);
+            Assert.Equal(new[] { 1002, 1001, 1003 }, Ids(all));
         }
     }
 }

@@ -78,9 +78,9 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 			return await ExecuteService(async () =>
 			{
 
-				// Ids are wrapped in single quotes, e.g. 12 becomes '12', so the repository can
-				// use them as a quoted list; null means unfiltered.
-				var result = await _assetRepository.GetAll(onlyShowInWorkRequest, layout?.Select(l => $"'{l.Id}'"));
+				// The repository binds each id as a parameter, so the ids go as they are stored;
+				// null means unfiltered.
+				var result = await _assetRepository.GetAll(onlyShowInWorkRequest, layout?.Select(l => l.Id.ToString()));
 				return result.Select(s => s.MapToDto()).ToList();
 
 

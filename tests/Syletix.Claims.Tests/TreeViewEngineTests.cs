@@ -1,8 +1,12 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using Syletix.Claims.Core.Infrastructure.Services.Models.Category;
 using Syletix.Claims.Host;
+using Syncfusion.TreeView.Engine;
 using Xunit;
 
 namespace Syletix.Claims.Tests
@@ -80,11 +84,75 @@ namespace Syletix.Claims.Tests
             Assert.Equal(new[] { "Vehicles", "Car", "Truck", "Trailer", "Buildings", "Other" }, Rows(tree));
         }
 
+        [Fact]
+        public void AReplacedRootRaisesEachChangeOnce()
+        {
+            var tree = new CountingTree(items);
+            items[2] = Category("Sites", Category("Yard"));
+            tree.Changes = 0;
+
+            tree.Toggle(2);
+
+            Assert.Equal(new[] { "Vehicles", "Buildings", "Sites", "Yard" }, Rows(tree));
+            Assert.Equal(1, tree.Changes);
+        }
+
+        [Fact]
+        public void StoppingAnEnumerationEarlyLeavesTheNextNodeInTheTree()
+        {
+            var roots = Roots();
+            using (var nodes = (IEnumerator<TreeViewNode>)Engine("TreeNodesEnumerator", roots))
+            {
+                Assert.True(nodes.MoveNext());
+            }
+
+            Assert.Same(office, roots[1].ChildNodes.Single().Content);
+        }
+
+        [Fact]
+        public void TheFirstRootHasNoPreviousNode()
+        {
+            var roots = Roots();
+            var helper = Engine("TreeNodesTraversalHelper", roots);
+            var previous = helper.GetType().GetMethod("GetPrevious");
+
+            Assert.Null(previous.Invoke(helper, new object[] { roots[0] }));
+            Assert.Same(roots[0], previous.Invoke(helper, new object[] { roots[1] }));
+        }
+
         private static IEnumerable<string> Rows(HostTree tree) => tree.Rows.Select(node => ((CategoryDto)node.Content).Description);
 
         private static CategoryDto Category(string description, params CategoryDto[] children)
         {
             return new CategoryDto { Description = description, Children = new ObservableCollection<CategoryDto>(children) };
+        }
+
+        /// <summary>Root nodes Vehicles and Buildings, with Office under Buildings.</summary>
+        private TreeViewNodeCollection Roots()
+        {
+            var roots = new TreeViewNodeCollection { new TreeViewNode(vehicles, 0, false, null), new TreeViewNode(buildings, 0, false, null) };
+            roots[1].ChildNodes.Add(new TreeViewNode(office, 1, false, roots[1]));
+            return roots;
+        }
+
+        /// <summary>An internal engine type over the roots; the host's tree does not use these.</summary>
+        private static object Engine(string type, TreeViewNodeCollection roots)
+        {
+            return Activator.CreateInstance(typeof(TreeViewNode).Assembly.GetType("Syncfusion.TreeView.Engine." + type), roots);
+        }
+
+        /// <summary>The host's tree bound to the source's collection changes, counting the node changes it is told.</summary>
+        private class CountingTree : HostTree, ITreeCollectionView
+        {
+            public int Changes;
+
+            public CountingTree(IEnumerable itemsSource) : base(itemsSource)
+            {
+            }
+
+            public new NotificationSubscriptionMode NotificationSubscriptionMode => NotificationSubscriptionMode.CollectionChange;
+
+            public new void Node_PropertyChanged(TreeViewNode node, PropertyChangeNotificationSource notificationSource, PropertyChangedEventArgs e) => Changes++;
         }
     }
 }

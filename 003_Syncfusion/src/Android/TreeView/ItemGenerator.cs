@@ -55,10 +55,11 @@ namespace Syncfusion.Android.TreeView
             TreeViewHelper.ValidateExpanderView(this.TreeView, itemInfo);
             itemType = this.TreeView.Adapter.GetItemViewType(rowindex);
             // The view holder is rebuilt when a reload is flagged, when there is none yet, or when
-            // the row's view type has changed. Otherwise only the expander and content views are
-            // refreshed when flagged.
+            // the row's view type has changed; the previous view is removed first. Otherwise only
+            // the expander and content views are refreshed when flagged.
             if (itemInfo.NeedToReloadNodeView || itemInfo.ViewHolder == null || itemInfo.ViewType != itemType)
             {
+                itemInfo.Element.RemoveAllViews();
                 itemInfo.ViewHolder = this.TreeView.Adapter.OnCreateViewHolder(itemInfo.Element, itemType);
                 itemInfo.Element.AddChild(itemInfo.ViewHolder.ItemView);
                 itemInfo.ViewType = itemType;

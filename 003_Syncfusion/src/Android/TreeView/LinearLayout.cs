@@ -43,7 +43,7 @@ namespace Syncfusion.Android.TreeView
             for (int i = 0; i < this.items.Count; i++)
             {
                 var item = this.items[i];
-                if (!TreeViewHelper.CheckItemVisibility(item.Element))
+                if (TreeViewHelper.CheckItemVisibility(item.Element))
                 {
                     // A row that is no longer in the visible lines is hidden and marked dirty, so
                     // the next EnsureItems rebinds it.

@@ -559,6 +559,7 @@ namespace Syncfusion.Android.TreeView
                 node = null;
             }
 
+            UpdateSelectionProperties();
             TreeView.LayoutManager.ResetTreeViewItems(ItemType.Node, false);
             IsInSelection = false;
             TreeView.TreeNodeContainer.InvalidateForceLayout();
@@ -642,7 +643,7 @@ namespace Syncfusion.Android.TreeView
                 }
 
                 // Dropping the tree view reference means any delayed expand or collapse callback
-                // still posted would find it null.
+                // still posted finds it null and raises nothing.
                 TreeView = null;
             }
         }
@@ -737,7 +738,8 @@ namespace Syncfusion.Android.TreeView
             timer = new Handler(global::Android.OS.Looper.MainLooper);
             timer.PostDelayed(() =>
             {
-                TreeView.RaiseNodeExpandedEvent(treeViewNode);
+                if (TreeView != null)
+                    TreeView.RaiseNodeExpandedEvent(treeViewNode);
             }, (long)interval.TotalMilliseconds);
         }
 
@@ -754,7 +756,8 @@ namespace Syncfusion.Android.TreeView
             timer = new Handler(global::Android.OS.Looper.MainLooper);
             timer.PostDelayed(() =>
             {
-                TreeView.RaiseNodeCollapsedEvent(treeViewNode);
+                if (TreeView != null)
+                    TreeView.RaiseNodeCollapsedEvent(treeViewNode);
             }, (long)interval.TotalMilliseconds);
         }
 

@@ -1212,6 +1212,11 @@ namespace Syncfusion.Android.TreeView
         /// <param name="e">Represents the property changed event arguments.</param>
         void ITreeCollectionView.ChildItemsSourceChanged(TreeViewNode node, int oldChildNodesCount, int newChildNodescount, PropertyChangedEventArgs e)
         {
+            if (!this.IsViewLoaded || this.IsInDisposing)
+            {
+                return;
+            }
+
             // The node's children start on the row just after the node. For example, a node on row
             // 3 whose child source went from 2 to 5 items loses rows 4 and 5, then gets 5 rows
             // inserted at row 4.
@@ -1806,7 +1811,7 @@ namespace Syncfusion.Android.TreeView
             // return at once instead of rebuilding views.
             this.IsInDisposing = true;
             base.Dispose(disposing);
-            for (int _i = 0; _i < this.ChildCount; _i++)
+            for (int _i = this.ChildCount - 1; _i >= 0; _i--)
             {
                 this.RemoveViewAt(0);
                 System.GC.Collect();
@@ -1907,7 +1912,7 @@ namespace Syncfusion.Android.TreeView
 
             if (this.ExtendedScrollView != null)
             {
-                this.ExtendedScrollView.Layout(left, top, right, bottom - top);
+                this.ExtendedScrollView.Layout(0, 0, right - left, bottom - top);
             }
         }
 

@@ -78,7 +78,7 @@ namespace Syncfusion.Android.TreeView
                     else if (child == this.ContentView)
                         child.Layout(0, 0, this.Width - expanderWidth, bottom);
                     else
-                        child.Layout(this.Width - 2 * expanderWidth, 0, 0, bottom);
+                        child.Layout(0, 0, this.Width - 2 * expanderWidth, bottom);
                 }
             }
             else

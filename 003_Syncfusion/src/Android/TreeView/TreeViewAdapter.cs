@@ -41,15 +41,14 @@ namespace Syncfusion.Android.TreeView
 
         /// <summary>
         /// The parent passed in must be a TreeViewItem; its item info supplies the node, and the
-        /// holder's ItemView is swapped for the newly built tree node view.
+        /// holder's ItemView is the newly built tree node view.
         /// </summary>
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup treeViewItem, int viewType)
         {
             var node = treeViewItem as TreeViewItem;
-            var viewHolder = new TreeViewItemHolder(treeViewItem);
             var itemInfo = node.TreeViewItemInfo;
             CreateTreeNodeView(itemInfo);
-            viewHolder.AddChildView(itemInfo.TreeNodeView);
+            var viewHolder = new TreeViewItemHolder(itemInfo.TreeNodeView);
             return viewHolder;
         }
 
@@ -115,8 +114,9 @@ namespace Syncfusion.Android.TreeView
             // Measured and laid out right away so the new view gets its bounds at once, instead of
             // waiting for the parent's next layout pass.
             nodeView.ExpanderView.Measure(expanderWidth, itemHeight);
-            // In right-to-left layout the expander sits against the right edge of the node view.
-            if (treeView.LayoutDirection == LayoutDirection.Rtl)
+            // The expander sits against the right edge of the node view when it is at the end in
+            // left-to-right layout or at the start in right-to-left layout, as in OnLayout.
+            if ((treeView.LayoutDirection == LayoutDirection.Rtl) != (treeView.ExpanderPosition == ExpanderPosition.End))
                 nodeView.ExpanderView.Layout(nodeView.Width - expanderWidth, 0, nodeView.Width, itemHeight);
             else
                 nodeView.ExpanderView.Layout(0, 0, expanderWidth, itemHeight);

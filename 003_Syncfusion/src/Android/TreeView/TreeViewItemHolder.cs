@@ -12,15 +12,7 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Replaces the holder's ItemView with the tree node view.
-        /// </summary>
-        internal void AddChildView(TreeNodeView treeNodeView)
-        {
-            this.ItemView = treeNodeView;
-        }
-
-        /// <summary>
-        /// The cast holds only once AddChildView has been called.
+        /// The cast holds because the holder is built with the tree node view as its ItemView.
         /// </summary>
         internal TreeNodeView GetChildView()
         {

@@ -128,13 +128,7 @@ namespace Syncfusion.TreeView.Engine
                 this.helper = null;
                 this.current = null;
                 this.RootNodes = null;
-                // Disposes the node that had not been reached yet, which is a live tree node and
-                // not a copy of one.
-                if (this.next != null)
-                {
-                    this.next.Dispose();
-                    this.next = null;
-                }
+                this.next = null;
             }
         }
     }

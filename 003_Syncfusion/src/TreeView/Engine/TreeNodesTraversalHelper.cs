@@ -56,10 +56,9 @@ namespace Syncfusion.TreeView.Engine
             {
                 TreeViewNodeCollection roots = this.rootNodes;
                 int index = roots.IndexOf(node);
-                // The first root has index 0, which makes this index -1 and throws; callers must
-                // not ask for the node before the first root.
-                previousNode = roots[index - 1];
-                if (previousNode.IsExpanded)
+                // The first root has no previous node.
+                previousNode = index > 0 ? roots[index - 1] : null;
+                if (previousNode != null && previousNode.IsExpanded)
                 {
                     previousNode = GetLastNode(previousNode);
                 }

@@ -85,14 +85,15 @@ namespace Syncfusion.TreeView.Engine
                     childItemsCollection.CollectionChanged -= this.ChildItems_CollectionChanged;
                 }
 
-                // Assigning null only detaches the old handler; the field keeps its old reference.
+                // Assigning null, or a source that is not tracked, leaves ChildItems null.
+                childItems = null;
                 if (value != null)
                 {
                     var valueCollection = value as INotifyCollectionChanged;
                     if (valueCollection == null)
                     {
                         // A source that does not raise collection change notifications is never
-                        // stored, so ChildItems stays as it was.
+                        // stored.
                         return;
                     }
 
@@ -368,11 +369,6 @@ namespace Syncfusion.TreeView.Engine
             this.Insert(index, item);
 
             this[index].ParentNode = this.ParentNode;
-            if (this.ParentNode == null)
-            {
-                this.WireEvents(item);
-            }
-
             this[index].SetDirtyOnExpandOrCollapse();
             // This writes the same item into the same slot again after the insert, through the
             // base implementation, so no further events are raised.
@@ -462,15 +458,16 @@ namespace Syncfusion.TreeView.Engine
 
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
+                var index = e.NewStartingIndex;
                 foreach (var item in e.NewItems)
                 {
                     // Root nodes are level 0 and each child is one deeper than its parent, for
                     // example the children of a level 2 node are level 3.
                     var level = this.ParentNode == null ? 0 : this.ParentNode.Level + 1;
                     var node = new TreeViewNode(item, level, false, this.ParentNode);
-                    // Every new item is inserted at NewStartingIndex, so a batch of several added
-                    // items ends up in reverse order.
-                    this.Insert(e.NewStartingIndex, node);
+                    // The items of a batch are inserted one after another from NewStartingIndex,
+                    // keeping the source's order.
+                    this.Insert(index++, node);
                 }
             }
             else if (e.Action == NotifyCollectionChangedAction.Remove)

@@ -144,7 +144,7 @@ namespace Syletix.Claims.Droid.Support
             var dragFlags = 0;
             // Swipe is allowed only for items flagged CanBeSwiped and not while a pull-to-refresh
             // is running.
-            var swipeFlags = ((listItem != null && listItem.CanBeSwiped) && (_swipeRefreshLayout == null || (_swipeRefreshLayout != null && !_swipeRefreshLayout.Refreshing))) ? base.GetMovementFlags(recyclerView, viewHolder) : 0;
+            var swipeFlags = ((listItem != null && listItem.CanBeSwiped) && (_swipeRefreshLayout == null || (_swipeRefreshLayout != null && !_swipeRefreshLayout.Refreshing))) ? GetSwipeDirs(recyclerView, viewHolder) : 0;
 
             return MakeMovementFlags(dragFlags, swipeFlags);
         }

@@ -91,10 +91,11 @@ namespace Syletix.Claims.Droid.Views
             if (Preferences.Get("firstNavigate", true))
             {
                 // On the very first launch the "firstNavigate" preference is missing, so it reads
-                // true. The app then opens synchronization, marks that tab selected and stores
-                // false, so every later launch opens the requests screen instead.
+                // true. The app then opens synchronization, marks that tab checked (which, unlike
+                // SelectedItemId, does not run the attached handler again) and stores false, so
+                // every later launch opens the requests screen instead.
                 LoadFragment(Resource.Id.nav_synchronization);
-                bottomNavigation.SelectedItemId = Resource.Id.nav_synchronization;
+                bottomNavigation.Menu.FindItem(Resource.Id.nav_synchronization).SetChecked(true);
                 Preferences.Set("firstNavigate", false);
             }
             else

@@ -9,8 +9,8 @@ using static Android.Views.View;
 namespace Syletix.Claims.Droid.Support.Bindings
 {
     /// <summary>
-    /// Runs the bound command on every touch event, so one gesture fires Down, Move and Up events
-    /// and can run it several times.
+    /// Runs the bound command once per gesture, when its Up event arrives; Down and Move events do
+    /// not run it.
     /// </summary>
     public class MvxButtonTouchBinding : MvxAndroidTargetBinding
     {
@@ -28,7 +28,8 @@ namespace Syletix.Claims.Droid.Support.Bindings
         {
             // The touch is left unhandled so the view's own click and press handling still runs.
             eventArgs.Handled = false;
-            _command?.Execute();
+            if (eventArgs.Event.Action == MotionEventActions.Up)
+                _command?.Execute();
         }
 
         private void OnButtonTouch(object sender, TouchEventArgs args)

@@ -397,7 +397,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             },
                             TextSize = 15,
                             Typeface = ResourcesCompat.GetFont(_context, Resource.Font.Lato),
-                            InputType = Android.Text.InputTypes.TextFlagMultiLine
+                            InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextFlagMultiLine
                         };
                         _customView.TextViewValueId1 = text.Id;
 

@@ -56,11 +56,11 @@ namespace Syletix.Claims.Droid.Support.TreeView
                 {
                     if (!string.IsNullOrEmpty(item.IconName))
                     {
-                        // GetIdentifier returns 0 for an unknown name, which makes GetDrawable
-                        // throw.
+                        // GetIdentifier returns 0 for an unknown name; then no drawable is fetched
+                        // and the icon is cleared.
                         var idOfItemIcon = TreeView.Context.Resources.GetIdentifier(item.IconName, "drawable", TreeView.Context.PackageName);
                         
-                        var drawable = ResourcesCompat.GetDrawable(TreeView.Context.Resources, idOfItemIcon, null);
+                        var drawable = idOfItemIcon != 0 ? ResourcesCompat.GetDrawable(TreeView.Context.Resources, idOfItemIcon, null) : null;
 
                         // Only named drawable icons are tinted; icons from raw bytes keep their
                         // own colours.
@@ -70,7 +70,12 @@ namespace Syletix.Claims.Droid.Support.TreeView
                     else if (item.IconData != null && item.IconData.Length > 0)
                     {
                         var bitmap = BitmapFactory.DecodeByteArray(item.IconData, 0, item.IconData.Length);
+                        image.ImageTintList = null;
                         image.SetImageBitmap(bitmap);
+                    }
+                    else
+                    {
+                        image.SetImageDrawable(null);
                     }
 
                     // Disabled is applied to the view's state only; the row can still be tapped.

@@ -43,8 +43,8 @@ namespace Syletix.Claims.Droid.Support.TreeView
             int imageHeight = (int)(45 * density);
 
 
-            // The raw measure spec, mode bits included, is used as a width here.
-            int labelWidth = System.Math.Abs(widthMeasureSpec - imageWidth);
+            // Only the size part of the measure spec, without its mode bits, is used as a width.
+            int labelWidth = System.Math.Abs(MeasureSpec.GetSize(widthMeasureSpec) - imageWidth);
 
             _label.SetMinimumHeight(imageHeight);
             _label.SetMinimumWidth(labelWidth);

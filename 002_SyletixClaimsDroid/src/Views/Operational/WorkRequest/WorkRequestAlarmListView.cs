@@ -16,10 +16,10 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
     using MvvmCross.DroidX.RecyclerView;
 
     /// <summary>
-    /// Shown as a tab in the WorkRequestRootViewModel host, using the tabs and viewpager ids. The
-    /// empty Title gives the tab no label from here.
+    /// Shown as a tab in the WorkRequestRootViewModel host, using the host's tab layout and view
+    /// pager ids. The empty Title gives the tab no label from here.
     /// </summary>
-    [MvxTabLayoutPresentation(ActivityHostViewModelType = typeof(WorkRequestRootViewModel), TabLayoutResourceId = Resource.Id.tabs, ViewPagerResourceId = Resource.Id.viewpager, Title = "")]        
+    [MvxTabLayoutPresentation(ActivityHostViewModelType = typeof(WorkRequestRootViewModel), TabLayoutResourceId = Resource.Id.WorkRequestRootView_TabLayout, ViewPagerResourceId = Resource.Id.workRequestHost_viewPager, Title = "")]        
     public class WorkRequestAlarmListView : MvxFragment<WorkRequestAlarmListViewModel>
     {
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -15,7 +15,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
     /// Hosted as a tab in the work request root activity; the empty title leaves the tab text to be
     /// set elsewhere.
     /// </summary>
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.worRequestHost_tabLayout, ViewPagerResourceId = Resource.Id.workRequestHost_viewPager, Title = "", ActivityHostViewModelType = typeof(WorkRequestRootViewModel))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.WorkRequestRootView_TabLayout, ViewPagerResourceId = Resource.Id.workRequestHost_viewPager, Title = "", ActivityHostViewModelType = typeof(WorkRequestRootViewModel))]
     public class WorkRequestAttachmentsView : AttachmentsView<WorkRequestAttachmentsViewModel>
     {
         /// <summary>

@@ -20,7 +20,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
     /// <summary>
     /// Hosted as a tab in the work request root activity, next to the attachments tab.
     /// </summary>
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.worRequestHost_tabLayout, ViewPagerResourceId = Resource.Id.workRequestHost_viewPager, Title = "", ActivityHostViewModelType = typeof(WorkRequestRootViewModel))]
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.WorkRequestRootView_TabLayout, ViewPagerResourceId = Resource.Id.workRequestHost_viewPager, Title = "", ActivityHostViewModelType = typeof(WorkRequestRootViewModel))]
     public class WorkRequestCommentsSolutionView : MvxFragment<WorkRequestCommentsSolutionViewModel>
     {
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

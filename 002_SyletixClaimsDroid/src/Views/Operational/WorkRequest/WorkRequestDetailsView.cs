@@ -22,8 +22,8 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
     /// are looked up by these resource ids in that activity's layout.
     /// </summary>
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.bottom_navigation,
-        ViewPagerResourceId = Resource.Id.main_content,
+        TabLayoutResourceId = Resource.Id.WorkRequestRootView_TabLayout,
+        ViewPagerResourceId = Resource.Id.workRequestHost_viewPager,
         Title = "",
         ActivityHostViewModelType = typeof(WorkRequestRootViewModel)
     )]

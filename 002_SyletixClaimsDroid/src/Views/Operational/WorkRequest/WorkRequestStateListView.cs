@@ -21,8 +21,8 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
     /// pager ids.
     /// </summary>
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.bottom_navigation,
-        ViewPagerResourceId = Resource.Id.main_content,
+        TabLayoutResourceId = Resource.Id.WorkRequestRootView_TabLayout,
+        ViewPagerResourceId = Resource.Id.workRequestHost_viewPager,
         Title = "",
         ActivityHostViewModelType = typeof(WorkRequestRootViewModel)
     )]

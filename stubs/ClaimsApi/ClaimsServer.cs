@@ -101,7 +101,7 @@ public static class ClaimsServer
         {
             ["access_token"] = Sign(store, user, expires.ToUnixTimeSeconds()), ["token_type"] = "bearer",
             ["expires_in"] = lifetime, ["UserID"] = user.Id.ToString(), ["DeviceID"] = form["device_id"].ToString(),
-            ["Version"] = "2", [".issued"] = now.ToString("R"), [".exipres"] = expires.ToString("R"),
+            ["Version"] = "2", [".issued"] = now.ToString("R"), [".expires"] = expires.ToString("R"),
         });
     }
 

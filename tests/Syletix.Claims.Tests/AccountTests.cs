@@ -56,6 +56,18 @@ namespace Syletix.Claims.Tests
         }
 
         [Fact]
+        public async Task SignOutClearsTheCredentialsEvenWhenTheServerIsDown()
+        {
+            await OpenAccount();
+            await Server.StopAsync();
+            Answers.Enqueue("yes");
+            await Run("run SignOut");
+            Assert.Contains("[alert] Error", TakeOutput());
+            Assert.Null(await SecureStorage.GetAsync("password"));
+            Assert.Null(Preferences.Get("token", null));
+        }
+
+        [Fact]
         public async Task AccountShowsVersionAndOpensLinks()
         {
             await OpenAccount();

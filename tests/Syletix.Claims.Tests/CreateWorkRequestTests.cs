@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -85,6 +86,15 @@ namespace Syletix.Claims.Tests
 
         private static FieldConfiguration Field(int field, int? custom, int? type, bool view, bool required, bool elevators = false)
             => new(field, "F" + custom, 11, custom, type, "Red;Green;Blue", view, view, required, elevators ? Guid.Parse("c1000000-0000-0000-0000-000000000003") : null);
+
+        /// <summary>Runs the test with the device set to the given culture.</summary>
+        private static async Task Under(string name, Func<Task> test)
+        {
+            var (culture, fallback) = (CultureInfo.CurrentCulture, CultureInfo.DefaultThreadCurrentCulture);
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo(name);
+            try { await test(); }
+            finally { (CultureInfo.CurrentCulture, CultureInfo.DefaultThreadCurrentCulture) = (culture, fallback); }
+        }
 
         [Fact]
         public async Task NewRequestPicksItsCategoryAndLocationFromTheirTrees()
@@ -189,6 +199,60 @@ namespace Syletix.Claims.Tests
         }
 
         [Fact]
+        public async Task DatesArePickedAndSavedUnderFinnishSeparatorsAndWithoutATime() => await Under("fi-FI", async () =>
+        {
+            Store.Data.FieldConfiguration.Add(Field(0, 7, 7, true, false));
+            Store.Data.WorkRequests.Single(w => w.Id == 1005).CustomFields.Add(new CustomField(1005, 11, 7, 7, "2026-01-05 09:30:00:000"));
+            await Form("elev");
+            var day = DateTime.Today.AddDays(2);
+            foreach (var answer in new[] { $"{day:yyyy-MM-dd}", $"{day:yyyy-MM-dd}", $"{day:yyyy-MM-dd}", "" })
+                Answers.Enqueue(answer);
+            await Run("run OnDatePickerCommand");
+            Assert.Equal(day, (await Save()).RequiredDate?.Date);
+
+            // Request 105 has no required date: a date alone is saved at midnight.
+            await Run("show", $"run ItemSelectedCommand #Items.{Current<WorkRequestAllListViewModel>().Items.ToList().FindIndex(i => i.Id == 1005)}");
+            await (await Screen<WorkRequestRootViewModel>()).ShowInitialViewModelsCommand.ExecuteAsync(null);
+            var form = await Use<WorkRequestViewModel>();
+            await Run("run OnDatePickerCommand", $"run CustomFieldDatePicker {form.CustomFields.ToList().FindIndex(c => c.Field == 7)}", "run SaveCommand");
+            await Screen<WorkRequestAllListViewModel>();
+            var saved = await Mvx.IoCProvider.Resolve<IWorkRequestService>().GetById(1005);
+            Assert.Equal((day, $"{day:yyyy-MM-dd} 09:30:00:000"), (saved.RequiredDate, saved.CustomFields.Single(c => c.Field == 7).Value));
+        });
+
+        [Fact]
+        public async Task TokenExpiryIsKeptUnderTheThaiCalendar() => await Under("th-TH", async () =>
+        {
+            await SignIn();
+            var expiry = DateTime.ParseExact(Preferences.Get("tokenExpiration", null), "ddMMyyyyHHmm", CultureInfo.InvariantCulture);
+            Assert.InRange(expiry, DateTime.Now, DateTime.Now.AddDays(1));
+        });
+
+        [Fact]
+        public async Task FinderLeavesOutEveryExcludedAssetType()
+        {
+            var elevators = Store.Data.Categories.Single(c => c.Description == "Elevators");
+            elevators.Details.RemoveAll(d => d.Type == "TE");
+            elevators.Details.Add(new CategoryDetail(elevators.Id, "TE", "30,31"));
+            await Form("elev");
+            await Run("run FindEquipmentCommand");
+            Assert.Equal(new[] { "Lobby lights" }, (await Screen<EntityFinderViewModel>()).Items.Select(i => i.Description));
+        }
+
+        [Fact]
+        public async Task PlainLayoutsAreEnabledOnlyOutsideTheUsersBranches()
+        {
+            var annex = new ClaimsApi.Layout(Guid.NewGuid(), "Annex", Guid.Empty, 1, 2, "/5/");
+            Store.Data.Layouts.Add(annex);
+            Store.Data.Users.Single(u => u.Username == "jdoe").Layouts = new List<Guid> { annex.Id };
+            await SignIn("jdoe", "jdoe123");
+            await Mvx.IoCProvider.Resolve<ISynchronizationService>().Synchronize(true);
+            var layouts = await Mvx.IoCProvider.Resolve<ILayoutService>().GetAllAsPlain(null);
+            Assert.Equal(5, layouts.Count);
+            Assert.All(layouts, l => Assert.Equal(!l.Path.StartsWith("/5/"), l.Disabled));
+        }
+
+        [Fact]
         public async Task EntityFinderSearchesSelectsScansAndSelectsSeveral()
         {
             Store.Data.FieldConfiguration.Add(Field(0, 6, 5, true, true));
@@ -198,6 +262,9 @@ namespace Syletix.Claims.Tests
 
             await Run("run FindEquipmentCommand");
             var finder = await Screen<EntityFinderViewModel>();
+            await Run("set SearchTerm lt-01");
+            Assert.Equal(new[] { "Lobby lights" }, finder.Items.Select(i => i.Description));
+            await Run("set SearchTerm");
             Assert.Equal(new[] { "Chiller 1", "Lobby lights" }, finder.Items.Select(i => i.Description));
             var codes = new Queue<string>(new[] { "XX-99", "https://assets.example/a?key=LT-01" });
             MobileBarcodeScanner.Answer = _ => codes.Count > 0 ? codes.Dequeue() : null;
@@ -222,7 +289,9 @@ namespace Syletix.Claims.Tests
             Assert.Equal("1", (await Screen<WorkRequestAlarmViewModel>()).Number);
             await Run("run SaveCommand");
             Assert.Contains("[alert] Name and last name is required.", TakeOutput());
-            await Run("set User Maria Perez", "run SaveCommand", "run NewAlarmCommand", "set User Jose Diaz", "run SaveCommand",
+            await Run("set Number one", "run SaveCommand");
+            Assert.Contains("[alert] User number is required.", TakeOutput());
+            await Run("set Number 1", "set User Maria Perez", "run SaveCommand", "run NewAlarmCommand", "set User Jose Diaz", "run SaveCommand",
                 "show", "run ItemSelectedCommand #Items.1", "set Phone 555-9000", "run SaveCommand", "run RemoveItemCommand 1");
             Assert.Equal(new[] { "Maria Perez" }, alarms.Items.Select(a => a.User));
             await Run("run UndoCommand 0", "run RemoveItemCommand 0");

@@ -76,6 +76,8 @@ namespace Syletix.Claims.Tests
 
             Assert.Contains(await Get<IWorkRequestRepository>().GetAll(), w => w.Id == 1006);
             Assert.Equal("1006", Assert.Single(Sent.Skip(notified)).Payload["id"]);
+            // Only the last notified request is kept.
+            Assert.Equal(1006, Assert.Single(await Get<INotifiedRepository>().GetAll()).EntityId);
 
             await Run("notify");
             Assert.Equal(1006, Current<WorkRequestRootViewModel>().WorkRequest.Id);

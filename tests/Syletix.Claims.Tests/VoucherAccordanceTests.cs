@@ -81,6 +81,25 @@ namespace Syletix.Claims.Tests
         }
 
         [Fact]
+        public async Task VoucherAuthorizationStaysOpenWhenTheSaveFails()
+        {
+            await SignIn();
+            var synchronization = Mvx.IoCProvider.Resolve<ISynchronizationService>();
+            await synchronization.Synchronize(true);
+            var request = await Mvx.IoCProvider.Resolve<IWorkRequestService>().GetById(1004);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<WorkRequestVoucherListViewModel, WorkRequestDto>(request);
+            await Run("show", "run ItemSelectedCommand #0", "run ShowAuthorizationModal");
+
+            // Meanwhile the request leaves the server, and a synchronisation drops its voucher.
+            Store.Locked(() => Store.Data.WorkRequests.RemoveAll(w => w.Id == 1004));
+            await synchronization.Synchronize(true);
+            TakeOutput();
+            await Run("run SaveCommand");
+            Assert.Contains("[alert] Error", TakeOutput());
+            Assert.NotNull(Current<WorkRequestVoucherAuthorizationViewModel>());
+        }
+
+        [Fact]
         public async Task AccordanceStepsThroughItsQuestionsAndMovesToFinished()
         {
             await OpenLists();

@@ -48,7 +48,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services
                 var result = await func();
                 if (mode == ServiceExecutionMode.Synchronization)
                 {
-                    Preferences.Set(GetType().Name, DateTime.Now.ToString(DateFormat));
+                    Preferences.Set(GetType().Name, DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture));
                     _lastError = null;
                 }
                 return result;

@@ -74,14 +74,11 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels
                 }
                 catch (TaskCanceledException e)
                 {
-                    if (e.InnerException != null)
+                    if (e.InnerException is SocketException socketException && socketException.SocketErrorCode == SocketError.TimedOut)
                     {
-                        if (e.InnerException is SocketException socketException && socketException.SocketErrorCode == SocketError.TimedOut)
-                        {
-                            UserDialogs.Instance.Toast(new ToastConfig(AppResources.ServerTimedOut).SetDuration(3000)
-                                .SetBackgroundColor(System.Drawing.Color.Black));
-                        }
-                    }                    
+                        UserDialogs.Instance.Toast(new ToastConfig(AppResources.ServerTimedOut).SetDuration(3000)
+                            .SetBackgroundColor(System.Drawing.Color.Black));
+                    }
                     else
                     {
                         UserDialogs.Instance.Toast(new ToastConfig(string.Format(AppResources.UnexpectedError, e.Message)).SetDuration(3000).SetBackgroundColor(System.Drawing.Color.Black));

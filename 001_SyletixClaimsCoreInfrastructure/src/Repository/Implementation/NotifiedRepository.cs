@@ -38,7 +38,7 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
 
         public async Task Insert(Notified notified)
         {
-            var typeString = notified.ToString();
+            var typeString = notified.Entity;
             // The delete and the insert run in one transaction, so a failure leaves the previous
             // rows in place.
             await this._db.RunInTransactionAsync(

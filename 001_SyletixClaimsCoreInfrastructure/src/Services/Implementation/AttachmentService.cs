@@ -47,6 +47,10 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 			if (file == null)
 			{
 				var data = await DownloadFromInternet(attachment.AttachmentId);
+				// A download the server refused is neither written nor recorded, so the next call
+				// tries again.
+				if (data == null)
+					return attachment;
 
 				file = new FileDownload
 				{

@@ -146,9 +146,9 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 
             treeList = PreFilterTreeList(treeList, filter);
 
-            // Ordering by level then sequence lists all level 1 nodes before any level 2 node, so
-            // the level marker follows levels rather than tree branches.
-            foreach (Layout node in treeList.OrderBy(n => n.Level).ThenBy(n => n.Sequence))
+            // Ordering by path lists each node right after its ancestors, so the level marker
+            // follows tree branches rather than levels.
+            foreach (Layout node in treeList.OrderBy(n => n.Path))
             {
                 bool isUserEnabled;
 

@@ -45,7 +45,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                     // Local time plus the lifetime; with ExpiresIn 3600 and now 14:30 it stores
                     // 15:30. Seconds are dropped, so the cached time can be up to a minute early.
                     Preferences.Set(
-                        "tokenExpiration", DateTime.Now.AddSeconds(authorizationToken.ExpiresIn).ToString("ddMMyyyyHHmm")
+                        "tokenExpiration", DateTime.Now.AddSeconds(authorizationToken.ExpiresIn).ToString("ddMMyyyyHHmm", CultureInfo.InvariantCulture)
                     );
                     Preferences.Set("userId", authorizationToken.UserID);
 

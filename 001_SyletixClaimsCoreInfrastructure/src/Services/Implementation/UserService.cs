@@ -172,7 +172,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                 }
                 // Records the sync time under the class name with seconds, for example
                 // "250320241430" plus "05" for 14:30:05.
-                Preferences.Set(GetType().Name, DateTime.Now.ToString("ddMMyyyyHHmmss"));
+                Preferences.Set(GetType().Name, DateTime.Now.ToString("ddMMyyyyHHmmss", System.Globalization.CultureInfo.InvariantCulture));
                 return true;
             }, ServiceExecutionMode.Synchronization, forceSync);
         }
@@ -206,27 +206,33 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                 _workRequestAlarmRepository.RemoveAll()
             });
             var hasInternetConnection = Utils.HasInternetConnection();
-            if (hasInternetConnection)
+            try
             {
-                // Needs the stored credentials for the token, so they are read here, before
-                // preferences are cleared further down.
-                var token = await GetToken(Preferences.Get("username", ""), await GetStoredPassword());
+                if (hasInternetConnection)
+                {
+                    // Needs the stored credentials for the token, so they are read here, before
+                    // preferences are cleared further down.
+                    var token = await GetToken(Preferences.Get("username", ""), await GetStoredPassword());
  
-                var api = BuildRestClientService<IUserRestService>(30);
-                await api.Logout(token, GetCurrentUserId());
-            }          
-            
-            // Keeps the server address across logout so the app does not need setup again, then
-            // sets the first-run flags for the next sign-in.
-            var apiUrl = Preferences.Get("apiUrl", null);            
-            Preferences.Clear();
-            // The password sits in secure storage, which Preferences.Clear does not touch, so it
-            // is removed on its own.
-            SecureStorage.Remove("password");
-            Preferences.Set("apiUrl", apiUrl);
-            Preferences.Set("configured", true);
-            Preferences.Set("firstLogin", true);
-            Preferences.Set("firstNavigate", true);
+                    var api = BuildRestClientService<IUserRestService>(30);
+                    await api.Logout(token, GetCurrentUserId());
+                }          
+            }
+            finally
+            {
+                // Keeps the server address across logout so the app does not need setup again, then
+                // sets the first-run flags for the next sign-in. This runs even when the server
+                // logout fails, so no credentials survive it.
+                var apiUrl = Preferences.Get("apiUrl", null);            
+                Preferences.Clear();
+                // The password sits in secure storage, which Preferences.Clear does not touch, so it
+                // is removed on its own.
+                SecureStorage.Remove("password");
+                Preferences.Set("apiUrl", apiUrl);
+                Preferences.Set("configured", true);
+                Preferences.Set("firstLogin", true);
+                Preferences.Set("firstNavigate", true);
+            }
         }
 
         /// <summary>

@@ -51,18 +51,18 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
                 _searchTerm = value;
                 if (String.IsNullOrEmpty(_searchTerm))
                 {
-                    Items = _allItems;
+                    Items = _allItems.OrderBy(x => x.Description).ToList();
                 } else
                 {
-                    // Only Description is lowered; Type.Description and Key are compared as
-                    // stored, so their uppercase text never matches. Key and Type may be null
-                    // (parameters and field options carry no entity Type), Description may not.
+                    // Description, Type.Description and Key are all lowered, as the term is. Key
+                    // and Type may be null (parameters and field options carry no entity Type),
+                    // Description may not.
                     Items = _allItems.Where(g => 
                                                 g.Description.ToLower().Contains(_searchTerm.ToLower())
                                                 ||
-                                                (g.Type != null && g.Type.Description.Contains(_searchTerm.ToLower()))
+                                                (g.Type != null && g.Type.Description.ToLower().Contains(_searchTerm.ToLower()))
                                                 ||
-                                                (g.Key != null && g.Key.Contains(_searchTerm.ToLower()))
+                                                (g.Key != null && g.Key.ToLower().Contains(_searchTerm.ToLower()))
                                              ).OrderBy(x => x.Description).ToList();
 
                 }

@@ -77,12 +77,13 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
         public override void Prepare(CategoryDto parameter)
         {
             _category= parameter;
-            // Labels load in the background and may arrive after Initialize; no change
-            // notification is raised for them here.
+            // Labels load in the background and may arrive after Initialize, so their change is
+            // raised when they arrive.
             MvxNotifyTask.Create(async () =>
             {
                 var labels = await _labelService.Get().ConfigureAwait(false);
                 Labels = labels;
+                await RaisePropertyChanged(() => Labels);
             });
         }
 

@@ -58,9 +58,9 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
 
         public IMvxAsyncCommand SaveCommand => new MvxAsyncCommand(async () =>
         {
-            // Number and then User must be filled; the first empty one shows an alert and nothing
-            // is saved.
-            if (string.IsNullOrEmpty(Number))
+            // Number must be a whole number and User filled; the first that is not shows an alert
+            // and nothing is saved.
+            if (!int.TryParse(Number, out var number))
             {
                 await UserDialogs.Instance.AlertAsync(string.Format(AppResources.FieldEmptyError, AppResources.UserNumber));
                 return;
@@ -72,8 +72,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                 return;
             }
 
-            // int.Parse throws if Number holds non-numeric text; only emptiness is checked above.
-            _alarm.Number = int.Parse(Number);
+            _alarm.Number = number;
             _alarm.User = User;
             _alarm.Characteristic = Characteristic ;
             _alarm.Phone = Phone;

@@ -59,11 +59,11 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
         /// <summary>
         /// Defaults describe a new request; Initialize overwrites them for existing ones.
         /// </summary>
-        public string GenerationDate { get; set; } = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+        public string GenerationDate { get; set; } = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
-        public string Time { get; set; } = DateTime.Now.ToString("HH:mm");
+        public string Time { get; set; } = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
 
-        public string Date { get; set; } = DateTime.Now.ToString("dd/MM/yyyy");
+        public string Date { get; set; } = DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
         public bool CanEdit { get; set; }
 
@@ -209,13 +209,13 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
             {
                 SelectedStaffPetitioner = _workRequest.Staff;
                 Attendant = _workRequest.Attendant?.Description;
-                GenerationDate = _workRequest.GenerateDate.ToString("dd/MM/yyyy HH:mm:ss");
+                GenerationDate = _workRequest.GenerateDate.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
                 SelectedAsset = _workRequest.Asset;
                 OdometerValue = _workRequest.Reading?.ToString();
                 SelectedProject = _workRequest.Project;
                 SelectedUrgency = _workRequest.UrgencyLevel;
-                Date = _workRequest.RequiredDate.HasValue ? _workRequest.RequiredDate.Value.ToString("dd/MM/yyyy") : "";
-                Time = _workRequest.RequiredDate.HasValue ? _workRequest.RequiredDate.Value.ToString("HH:mm") : "";
+                Date = _workRequest.RequiredDate.HasValue ? _workRequest.RequiredDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) : "";
+                Time = _workRequest.RequiredDate.HasValue ? _workRequest.RequiredDate.Value.ToString("HH:mm", CultureInfo.InvariantCulture) : "";
                 // Readings are offered only when the asset records them and the system option is
                 // on; the field configuration is applied again further down.
                 ShowOdometerValue = _workRequest.Asset.RecordReadings && _loadOdometerValue;
@@ -322,7 +322,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                             {
                                 if (result.Ok)
                                 {
-                                    Date = result.SelectedDate.ToString("dd/MM/yyyy");
+                                    Date = result.SelectedDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
                                     RaisePropertyChanged(() => Date);
                                 }
@@ -381,11 +381,10 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         if (_workRequest.Category != null && _workRequest.Category.AssetTypes?.Count > 0)
                         {
                             // Inclusive categories keep only assets of the listed types; otherwise
-                            // assets are filtered with All, which keeps an asset unless every
-                            // listed type matches its own.
+                            // assets of any listed type are left out.
                             assets = (_workRequest.Category.InclusiveEquipmentType ?
                                 assets.Where(a => _workRequest.Category.AssetTypes.Any(at => at.Id == a.Type.Id)) :
-                                assets.Where(a => !_workRequest.Category.AssetTypes.All(at => at.Id == a.Type.Id))).ToList();
+                                assets.Where(a => !_workRequest.Category.AssetTypes.Any(at => at.Id == a.Type.Id))).ToList();
                         }                        
 
                         var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(assets.Select(x => x).ToList<EntityDto>()));
@@ -485,7 +484,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                 {
                     if (result.Ok)
                     {
-                        CustomFields[customFieldIndex].IntermediateValue1 = result.SelectedDate.ToString("dd/MM/yyyy");
+                        CustomFields[customFieldIndex].IntermediateValue1 = result.SelectedDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                         RaisePropertyChanged(() => CustomFields);
 
                         // DateTime fields chain straight into the time prompt after a date is
@@ -631,10 +630,9 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
             {
                 return new MvxAsyncCommand(async () =>
                 {
-                    // Date and Time are joined as "dd/MM/yyyy HH:mm"; Time must be non-empty
-                    // whenever Date is, otherwise ParseExact throws, e.g. "05/03/2024 " has no
-                    // time part.
-                    _workRequest.RequiredDate = string.IsNullOrEmpty(Date) ? (DateTime?)null : DateTime.ParseExact(string.Concat(Date, " ", Time), "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
+                    // Date and Time are joined as "dd/MM/yyyy HH:mm"; a date without a time, as on
+                    // a request that had no required date, is taken at 00:00.
+                    _workRequest.RequiredDate = string.IsNullOrEmpty(Date) ? (DateTime?)null : DateTime.ParseExact(string.Concat(Date, " ", string.IsNullOrEmpty(Time) ? "00:00" : Time), "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
 
                     if (FieldConfiguration.FirstOrDefault(f => f.Field == Option.WRRequiredDate && f.Required) != null)
                     {

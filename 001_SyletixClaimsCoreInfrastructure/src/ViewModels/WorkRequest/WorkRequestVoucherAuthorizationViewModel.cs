@@ -80,15 +80,17 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         return;
                     }
 
-                    await ResponseBuilder.ExecuteAsync(async () =>
+                    // A failed save has already been shown by ExecuteAsync, which then returns false;
+                    // the dialog stays open.
+                    if (!await ResponseBuilder.ExecuteAsync(async () =>
                     {
                         await _workRequestService.SaveVoucher(_voucher);
                         return true;
-                    });
+                    }))
+                        return;
 
-                    // Returning the voucher signals the calling screen to close as well. This runs
-                    // whether or not the save succeeded, since the result of ExecuteAsync is not
-                    // checked.
+                    // Returning the voucher signals the calling screen to close as well, only
+                    // after a save.
                     await _navigationService.Close(this, _voucher);
                 
             });

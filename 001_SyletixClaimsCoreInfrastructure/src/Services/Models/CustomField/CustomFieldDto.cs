@@ -58,12 +58,12 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.CustomField
 
                 if (value.HasValue)
                 {
-                    IntermediateValue1 = value.Value.ToString("dd/MM/yyy");
+                    IntermediateValue1 = value.Value.ToString("dd/MM/yyy", CultureInfo.InvariantCulture);
 
                     // Only DateTime fields get a time part. Date fields leave IntermediateValue2
                     // as it was.
                     if (FieldType == FieldType.DateTime)
-                        IntermediateValue2 = value.Value.ToString("HH:mm");
+                        IntermediateValue2 = value.Value.ToString("HH:mm", CultureInfo.InvariantCulture);
                 }
             }
             else if (FieldType == FieldType.SelectMultiple)
@@ -94,14 +94,14 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.CustomField
             if (FieldType == FieldType.Date && !string.IsNullOrEmpty(IntermediateValue1))
             {
                 DateTime value = DateTime.ParseExact(IntermediateValue1, "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                Value = value.ToString("yyyy-MM-dd HH:mm:ss:fff");
+                Value = value.ToString("yyyy-MM-dd HH:mm:ss:fff", CultureInfo.InvariantCulture);
             }
             else if (FieldType == FieldType.DateTime && !string.IsNullOrEmpty(IntermediateValue1) && !string.IsNullOrEmpty(IntermediateValue2))
             {
                 // Date and time are joined with one space, e.g. "05/03/2024" and "14:30" give
                 // 2024-03-05 14:30:00.000.
                 DateTime value = DateTime.ParseExact($"{IntermediateValue1} {IntermediateValue2}", "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
-                Value = value.ToString("yyyy-MM-dd HH:mm:ss:fff");
+                Value = value.ToString("yyyy-MM-dd HH:mm:ss:fff", CultureInfo.InvariantCulture);
             }
             else if (FieldType == FieldType.SelectMultiple && Values != null)
             {

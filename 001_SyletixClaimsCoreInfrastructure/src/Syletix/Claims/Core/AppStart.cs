@@ -52,7 +52,7 @@ namespace Syletix.Claims.Core
                     finally
                     {
                         var user = await _userService.Get();
-                        tcs.SetResult(user);
+                        tcs.TrySetResult(user);
                     }
                     
                 });

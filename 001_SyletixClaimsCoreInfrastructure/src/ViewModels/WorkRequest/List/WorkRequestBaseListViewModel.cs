@@ -206,6 +206,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest.List
             get => new MvxAsyncCommand(async () =>
             {
                 IsBusy = true;
+                await RaisePropertyChanged(() => IsBusy);
 
                 await ResponseBuilder.ExecuteAsync(() =>
                 {

@@ -33,7 +33,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.User.Token
         [JsonPropertyName(".issued")]
         public string Issued { get; set; }
 
-        [JsonPropertyName(".exipres")]
+        [JsonPropertyName(".expires")]
         public string Expires { get; set; }
 
     }

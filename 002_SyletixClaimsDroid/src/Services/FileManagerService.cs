@@ -39,31 +39,31 @@ namespace Syletix.Claims.Droid.Services
             }
             else if(mime.Contains("video"))
             {
-                var syletixImagesDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Videos");
-                syletixImagesDirectory.Mkdir();
+                var syletixVideosDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Videos");
+                syletixVideosDirectory.Mkdir();
 
-                newFile = new Java.IO.File(syletixImagesDirectory, fileName);
+                newFile = new Java.IO.File(syletixVideosDirectory, fileName);
             }
             else if (mime.Contains("audio"))
             {
-                var syletixImagesDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Audios");
-                syletixImagesDirectory.Mkdir();
+                var syletixAudiosDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Audios");
+                syletixAudiosDirectory.Mkdir();
 
-                newFile = new Java.IO.File(syletixImagesDirectory, fileName);
+                newFile = new Java.IO.File(syletixAudiosDirectory, fileName);
             }
             else if(mime.Contains("pdf") || mime.Contains("msword") || mime.Contains("vnd.ms-powerpoint") || mime.Contains("vnd.ms-excel"))
             {
-                var syletixImagesDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Documents");
-                syletixImagesDirectory.Mkdir();
+                var syletixDocumentsDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Documents");
+                syletixDocumentsDirectory.Mkdir();
 
-                newFile = new Java.IO.File(syletixImagesDirectory, fileName);
+                newFile = new Java.IO.File(syletixDocumentsDirectory, fileName);
             }
             else
             {
-                var syletixImagesDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Other");
-                syletixImagesDirectory.Mkdir();
+                var syletixOtherDirectory = new Java.IO.File(syletixClaimsDirectory, "syletix Other");
+                syletixOtherDirectory.Mkdir();
 
-                newFile = new Java.IO.File(syletixImagesDirectory, fileName);
+                newFile = new Java.IO.File(syletixOtherDirectory, fileName);
             }
             using (var stream = new FileOutputStream(newFile))
             {

@@ -20,8 +20,8 @@ namespace Syletix.Claims.Droid.Services.Worker
         {
             // A worker can start when no UI has run, so MvvmCross setup must be done before IoC
             // lookups.
-            var _ = MvxAndroidSetupSingleton.EnsureSingletonAvailable(ApplicationContext);
-            _.EnsureInitialized();
+            var setupSingleton = MvxAndroidSetupSingleton.EnsureSingletonAvailable(ApplicationContext);
+            setupSingleton.EnsureInitialized();
 
             var task = Task.Run(async () =>
             {

@@ -27,14 +27,14 @@ namespace Syletix.Claims.Droid.Views.Common
 		{
 			base.OnCreateView(inflater, container, savedInstanceState);
 
-			var _ = this.CreateBindingSet<EntityFinderView, EntityFinderViewModel>();
-			_.Bind(view.FindViewById<MvxRecyclerView>(Resource.Id.ItemList)).For(x => x.ItemClick).To(vm => vm.ItemSelectedCommand);
-			_.Bind(view.FindViewById<MvxRecyclerView>(Resource.Id.ItemList)).For(x => x.ItemLongClick).To(vm => vm.EnterSelectMultipleCommand);
-			_.Bind(view.FindViewById<FloatingActionButton>(Resource.Id.ScanQR)).For("Visibility").To(vm => vm.ShowQRScanner).WithConversion("Visibility");
-			_.Bind(view.FindViewById<FloatingActionButton>(Resource.Id.ScanQR)).For("Click").To(vm => vm.ScanQR);
+			var set = this.CreateBindingSet<EntityFinderView, EntityFinderViewModel>();
+			set.Bind(view.FindViewById<MvxRecyclerView>(Resource.Id.ItemList)).For(x => x.ItemClick).To(vm => vm.ItemSelectedCommand);
+			set.Bind(view.FindViewById<MvxRecyclerView>(Resource.Id.ItemList)).For(x => x.ItemLongClick).To(vm => vm.EnterSelectMultipleCommand);
+			set.Bind(view.FindViewById<FloatingActionButton>(Resource.Id.ScanQR)).For("Visibility").To(vm => vm.ShowQRScanner).WithConversion("Visibility");
+			set.Bind(view.FindViewById<FloatingActionButton>(Resource.Id.ScanQR)).For("Click").To(vm => vm.ScanQR);
 			searchText = view.FindViewById<EditText>(Resource.Id.SearchText);
-			_.Bind(searchText).For(x => x.Text).To(vm => vm.SearchTerm);
-			_.Apply();
+			set.Bind(searchText).For(x => x.Text).To(vm => vm.SearchTerm);
+			set.Apply();
 			// Lets the view model show or hide the OK and Cancel buttons when multi-select is
 			// entered or left by a long press.
 			ViewModel.OnLongClickViewCallback = LongClickCallback;

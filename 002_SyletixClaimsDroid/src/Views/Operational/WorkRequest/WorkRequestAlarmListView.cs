@@ -52,9 +52,9 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
             var rvEvents = view.FindViewById<MvxRecyclerView>(Resource.Id.rv_events);
             // The callback gets both the options and the recycler view. Swipes act only on the
             // view they are attached to.
-            ItemTouchHelper iteItemTouchHelper = new ItemTouchHelper(new SwipeHelperCallback<Core.Infrastructure.Services.Models.WorkRequest.WorkRequestAlarmDto>(options, rvEvents));
+            ItemTouchHelper itemTouchHelper = new ItemTouchHelper(new SwipeHelperCallback<Core.Infrastructure.Services.Models.WorkRequest.WorkRequestAlarmDto>(options, rvEvents));
             // Swiping starts working only once the helper is attached to the recycler view.
-            iteItemTouchHelper.AttachToRecyclerView(rvEvents);
+            itemTouchHelper.AttachToRecyclerView(rvEvents);
             ((AndroidX.AppCompat.App.AppCompatActivity)this.Activity).SupportActionBar.SetHomeButtonEnabled(true);
             ((AndroidX.AppCompat.App.AppCompatActivity)this.Activity).SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             ((AndroidX.AppCompat.App.AppCompatActivity)this.Activity).SupportActionBar.Show();

@@ -35,13 +35,13 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
 
             // Inflated with a null parent so the view is not attached here; the framework attaches
             // the returned view itself.
-            var ignore = this.BindingInflate(Resource.Layout.fragment_work_request_details, null);
+            var view = this.BindingInflate(Resource.Layout.fragment_work_request_details, null);
             var set = this.CreateBindingSet<WorkRequestDetailsView, WorkRequestDetailsViewModel>();
 
-            set.Bind(ignore.FindViewById<EditText>(Resource.Id.etObservations)).For(v => v.Text).To(vm => vm.WorkRequest.Observations);
+            set.Bind(view.FindViewById<EditText>(Resource.Id.etObservations)).For(v => v.Text).To(vm => vm.WorkRequest.Observations);
             // The same EditText is bound twice: its text follows Observations, and it accepts
             // input only while CanEditDetails is true.
-            set.Bind(ignore.FindViewById<EditText>(Resource.Id.etObservations)).For(v => v.Enabled).To(vm => vm.WorkRequest.CanEditDetails);
+            set.Bind(view.FindViewById<EditText>(Resource.Id.etObservations)).For(v => v.Enabled).To(vm => vm.WorkRequest.CanEditDetails);
 
             // Nothing binds until Apply is called, so every Bind call must come before it.
             set.Apply();
@@ -51,7 +51,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
             ((AppCompatActivity)Activity).SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             ((AppCompatActivity)Activity).SupportActionBar.Show();
 
-            return ignore;
+            return view;
         }
 
     }

@@ -34,7 +34,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
 
             // This view declares no binding set; anything it binds must be declared inside the
             // layout.
-            var ignore = this.BindingInflate(Resource.Layout.fragment_work_request_status, null);
+            var view = this.BindingInflate(Resource.Layout.fragment_work_request_status, null);
 
 
             ((AppCompatActivity)Activity).SupportActionBar.SetHomeButtonEnabled(true);
@@ -43,7 +43,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
 
             // The action bar is reset on every view creation, so the back button shows whichever
             // tab builds its view.
-            return ignore;
+            return view;
         }
     }
 }

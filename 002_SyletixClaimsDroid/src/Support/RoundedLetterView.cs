@@ -80,7 +80,7 @@ namespace Syletix.Claims.Droid.Support
                 TextAlign = Paint.Align.Center,
                 LinearText = true,
                 Color = mTitleColor,
-                TextSize = (float)mTitleSize
+                TextSize = mTitleSize
             };
 
             mTitleTextPaint.SetTypeface(mFont);
@@ -88,7 +88,7 @@ namespace Syletix.Claims.Droid.Support
             mBackgroundPaint = new Paint
             {
                 Flags = PaintFlags.AntiAlias,
-                Color = (Color)mBackgroundColor
+                Color = mBackgroundColor
             };
 
             mBackgroundPaint.SetStyle(Paint.Style.Fill);
@@ -111,7 +111,7 @@ namespace Syletix.Claims.Droid.Support
 
         void InvalidatePaints()
         {
-            mBackgroundPaint.Color = (Color)mBackgroundColor;
+            mBackgroundPaint.Color = mBackgroundColor;
 
             Invalidate();
         }

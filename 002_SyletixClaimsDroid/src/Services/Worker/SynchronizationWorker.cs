@@ -27,8 +27,7 @@ namespace Syletix.Claims.Droid.Services.Worker
             {
                 // The sync result is ignored and Success is always returned. A thrown exception
                 // comes out of WaitAll as AggregateException and fails this run.
-                var result = await MvvmCross.Mvx.IoCProvider.Resolve<ISynchronizationService>().Synchronize(true, null);
-                return result;
+                return await MvvmCross.Mvx.IoCProvider.Resolve<ISynchronizationService>().Synchronize(true, null);
             });
 
             Task.WaitAll(task);

@@ -24,8 +24,7 @@ namespace Syletix.Claims.Droid.Support.TreeView
 
         protected override View CreateContentView(TreeViewItemInfoBase itemInfo)
         {
-            var contentView = new NodeView(this.TreeView.Context, _withIcon);
-            return contentView;
+            return new NodeView(this.TreeView.Context, _withIcon);
         }
 
         protected override void UpdateContentView(View view, TreeViewItemInfoBase itemInfo)

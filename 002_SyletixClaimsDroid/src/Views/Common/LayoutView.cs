@@ -91,8 +91,7 @@ namespace Syletix.Claims.Droid.Views.Common
 			var builder = new AlertDialog.Builder(Activity)
 				.SetCustomTitle(titleView)
 				.SetView(view);
-			var dialog = builder.Create();
-			return dialog;
+			return builder.Create();
 		}
 	}
 }

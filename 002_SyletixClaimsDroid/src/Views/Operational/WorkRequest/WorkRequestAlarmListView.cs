@@ -42,8 +42,8 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
                 OnSwipeLeft = (item) =>
                 {
                     // The item is removed by its position in Items. IndexOf gives -1 when the item
-                    // is not in Items or the cast yields null, and that -1 is passed on as is.
-                    this.ViewModel.RemoveItemCommand.Execute(this.ViewModel.Items.IndexOf(item as Core.Infrastructure.Services.Models.WorkRequest.WorkRequestAlarmDto));
+                    // is not in Items, and that -1 is passed on as is.
+                    this.ViewModel.RemoveItemCommand.Execute(this.ViewModel.Items.IndexOf(item));
                     return true;
                 },
                 OnSwipeLeftSnackbarAction = (item) => { this.ViewModel.UndoCommand.Execute(item.Id); },

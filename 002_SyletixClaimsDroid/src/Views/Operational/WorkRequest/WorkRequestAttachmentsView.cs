@@ -24,8 +24,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
         /// </summary>
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = base.OnCreateView(inflater, container, savedInstanceState);
-            return view;
+            return base.OnCreateView(inflater, container, savedInstanceState);
         }
     }
 }

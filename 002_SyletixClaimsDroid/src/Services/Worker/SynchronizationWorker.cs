@@ -47,7 +47,7 @@ namespace Syletix.Claims.Droid.Services.Worker
             // Runs every 30 minutes with a 5-minute flex window, so a run falls in the last 5
             // minutes of each period. This needs the network, and has no battery, charging or idle
             // conditions.
-            var task = new PeriodicWorkRequest.Builder(typeof(SynchronizationWorker), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(5)) // 15 minutes is a minimum period
+            var task = new PeriodicWorkRequest.Builder(typeof(SynchronizationWorker), TimeSpan.FromMinutes(Core.Constants.SynchronizationInterval), TimeSpan.FromMinutes(Core.Constants.SynchronizationFlexInterval)) // 15 minutes is a minimum period
             .SetInitialDelay(30, Java.Util.Concurrent.TimeUnit.Minutes)
             .SetConstraints(constraints)
             .SetBackoffCriteria(BackoffPolicy.Exponential, 1, Java.Util.Concurrent.TimeUnit.Minutes)

@@ -133,7 +133,7 @@ namespace Syletix.Claims.Droid.Support
         private int ConvertDpToPx(int dp)
         {
             // Scales by Xdpi, the physical horizontal dpi, not the density bucket, so the result
-            // can differ from Utils.ConvertToDp.
+            // can differ from Utils.ConvertDpToPx.
             return (int)Math.Round(dp * (Android.Content.Res.Resources.System.DisplayMetrics.Xdpi / 160f));
         }
 

@@ -150,14 +150,14 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             break;
                     }
 
-                    // ConvertToDp turns design sizes into pixels, so the 30 by 30 icon keeps the
+                    // ConvertDpToPx turns design sizes into pixels, so the 30 by 30 icon keeps the
                     // same physical size on every screen density.
                     var imageLayoutParams = new RelativeLayout.LayoutParams(
-                        Utils.ConvertToDp(30),
-                        Utils.ConvertToDp(30))
+                        Utils.ConvertDpToPx(30),
+                        Utils.ConvertDpToPx(30))
                     {
-                        TopMargin = Utils.ConvertToDp(15),
-                        RightMargin = Utils.ConvertToDp(10)
+                        TopMargin = Utils.ConvertDpToPx(15),
+                        RightMargin = Utils.ConvertDpToPx(10)
                     };
                     imageLayoutParams.AddRule(LayoutRules.AlignParentLeft);
 
@@ -189,13 +189,13 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             LayoutParams.MatchParent,
                             LayoutParams.WrapContent)
                         {
-                            TopMargin = Utils.ConvertToDp(7)
+                            TopMargin = Utils.ConvertDpToPx(7)
                         },
                         TextSize = 16,
                         Typeface = ResourcesCompat.GetFont(_context, Resource.Font.Lato_Bold),
                         Text = _customView.Label
                     };
-                    textView1.SetPadding(0, 0, 0, Utils.ConvertToDp(4));
+                    textView1.SetPadding(0, 0, 0, Utils.ConvertDpToPx(4));
 
                     TextView textView2;
                     if (_customView.Type == FieldType.INTEGER || _customView.Type == FieldType.DECIMAL)
@@ -204,7 +204,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                         // a numeric keyboard instead of a tap-to-pick text view.
                         textView2 = new EditText(_context);
                         textView2.InputType = _customView.Type == FieldType.INTEGER ? Android.Text.InputTypes.ClassNumber : Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagDecimal;
-                        textView2.SetPadding(0, 0, 0, Utils.ConvertToDp(10));
+                        textView2.SetPadding(0, 0, 0, Utils.ConvertDpToPx(10));
                     }
                     else
                     {
@@ -228,7 +228,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                     {
                         LayoutParameters = new LinearLayout.LayoutParams(
                             LayoutParams.MatchParent,
-                            Utils.ConvertToDp(60)),
+                            Utils.ConvertDpToPx(60)),
                         Clickable = _customView.Clickable,
                         Focusable = _customView.Focusable
                     };
@@ -271,11 +271,11 @@ namespace Syletix.Claims.Droid.Support.CustomView
                     if (_customView.Type == FieldType.DATETIME)
                     {
                         var image2LayoutParams = new RelativeLayout.LayoutParams(
-                            Utils.ConvertToDp(30),
-                            Utils.ConvertToDp(30))
+                            Utils.ConvertDpToPx(30),
+                            Utils.ConvertDpToPx(30))
                         {
-                            TopMargin = Utils.ConvertToDp(8),
-                            RightMargin = Utils.ConvertToDp(10)
+                            TopMargin = Utils.ConvertDpToPx(8),
+                            RightMargin = Utils.ConvertDpToPx(10)
                         };
                         image2LayoutParams.AddRule(LayoutRules.AlignParentLeft);
 
@@ -316,7 +316,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                         {
                             LayoutParameters = new LinearLayout.LayoutParams(
                             LayoutParams.MatchParent,
-                            Utils.ConvertToDp(46)),
+                            Utils.ConvertDpToPx(46)),
                             Clickable = _customView.Clickable,
                             Focusable = _customView.Focusable
                         };
@@ -359,7 +359,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                         Orientation = Orientation.Vertical,
                         LayoutParameters = new LinearLayout.LayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent)
                         {
-                            TopMargin = Utils.ConvertToDp(20)
+                            TopMargin = Utils.ConvertDpToPx(20)
                         }
                     };
 
@@ -371,8 +371,8 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             Android.Views.ViewGroup.LayoutParams.MatchParent,
                             Android.Views.ViewGroup.LayoutParams.WrapContent)
                         {
-                            BottomMargin = Utils.ConvertToDp(6),
-                            LeftMargin = Utils.ConvertToDp(20)
+                            BottomMargin = Utils.ConvertDpToPx(6),
+                            LeftMargin = Utils.ConvertDpToPx(20)
                         },
                         TextSize = 16,
                         Typeface = ResourcesCompat.GetFont(_context, Resource.Font.Lato_Bold),
@@ -393,7 +393,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             LayoutParams.MatchParent,
                             LayoutParams.WrapContent)
                             {
-                                LeftMargin = Utils.ConvertToDp(16)
+                                LeftMargin = Utils.ConvertDpToPx(16)
                             },
                             TextSize = 15,
                             Typeface = ResourcesCompat.GetFont(_context, Resource.Font.Lato),
@@ -415,7 +415,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                             Orientation = Orientation.Horizontal
                         };
                         radioLayout.SetGravity(GravityFlags.CenterHorizontal);
-                        radioLayout.SetPadding(0, Utils.ConvertToDp(5), 0, Utils.ConvertToDp(5));
+                        radioLayout.SetPadding(0, Utils.ConvertDpToPx(5), 0, Utils.ConvertDpToPx(5));
 
                         var radioGroup = new RadioGroup(_context)
                         {
@@ -423,12 +423,12 @@ namespace Syletix.Claims.Droid.Support.CustomView
                                 LayoutParams.WrapContent,
                                 LayoutParams.WrapContent)
                             {
-                                TopMargin = Utils.ConvertToDp(8),
-                                BottomMargin = Utils.ConvertToDp(8),
-                                LeftMargin = Utils.ConvertToDp(8),
-                                RightMargin = Utils.ConvertToDp(8),
-                                MarginStart = Utils.ConvertToDp(8),
-                                MarginEnd = Utils.ConvertToDp(8),
+                                TopMargin = Utils.ConvertDpToPx(8),
+                                BottomMargin = Utils.ConvertDpToPx(8),
+                                LeftMargin = Utils.ConvertDpToPx(8),
+                                RightMargin = Utils.ConvertDpToPx(8),
+                                MarginStart = Utils.ConvertDpToPx(8),
+                                MarginEnd = Utils.ConvertDpToPx(8),
                                 Gravity = GravityFlags.CenterHorizontal
                             },
                             Orientation = Orientation.Horizontal
@@ -443,8 +443,8 @@ namespace Syletix.Claims.Droid.Support.CustomView
                         {
                             Id = radioIdYes,
                             LayoutParameters = new LinearLayout.LayoutParams(
-                                Utils.ConvertToDp(120),
-                                Utils.ConvertToDp(25)),
+                                Utils.ConvertDpToPx(120),
+                                Utils.ConvertDpToPx(25)),
                             Text = AppResources.Yes,
                             Gravity = GravityFlags.Center,
                             Enabled = _customView.Editable
@@ -464,8 +464,8 @@ namespace Syletix.Claims.Droid.Support.CustomView
                         {
                             Id = radioIdNo,
                             LayoutParameters = new LinearLayout.LayoutParams(
-                                Utils.ConvertToDp(120),
-                                Utils.ConvertToDp(25)),
+                                Utils.ConvertDpToPx(120),
+                                Utils.ConvertDpToPx(25)),
                             Text = AppResources.No,
                             Gravity = GravityFlags.Center,
                             Enabled = _customView.Editable
@@ -499,7 +499,7 @@ namespace Syletix.Claims.Droid.Support.CustomView
                     {
                         LayoutParameters = new LinearLayout.LayoutParams(
                             LayoutParams.MatchParent,
-                            Utils.ConvertToDp(1)),
+                            Utils.ConvertDpToPx(1)),
                     };
                     line.SetBackgroundResource(_context.Resources.GetIdentifier("border_bottom", "drawable", _context.PackageName));
 

@@ -106,7 +106,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
                 }
             };
             // Ten dp of space above and below the stars.
-            _sfRating.SetPadding(0, Utils.ConvertToDp(10), 0, Utils.ConvertToDp(10));
+            _sfRating.SetPadding(0, Utils.ConvertDpToPx(10), 0, Utils.ConvertDpToPx(10));
             _view.FindViewById<LinearLayout>(Resource.Id.workRequestSaveView_linearLayout).AddView(_sfRating);
 
             var set = this.CreateBindingSet<WorkRequestAccordanceView, WorkRequestAccordanceViewModel>();

@@ -8,7 +8,7 @@ using Syncfusion.TreeView.Engine;
 namespace Syletix.Claims.Host
 {
     /// <summary>
-    /// The tree control of the category and location sheets (003's SolnoDor) on this machine: it
+    /// The tree control of the category and location sheets (003's SfTreeView) on this machine: it
     /// builds its rows with the tree engine over the sheet's Items, ChildPropertyName "Children",
     /// and expands or collapses a row as the control's expander does. A console has no rows to
     /// lay out, so the engine's notifications need no answer.

@@ -12,7 +12,7 @@ using Xunit;
 namespace Syletix.Claims.Tests
 {
     /// <summary>
-    /// The tree-view engine driven by the host's tree, as the control (SolnoDor) drives it for the
+    /// The tree-view engine driven by the host's tree, as the control (SfTreeView) drives it for the
     /// category sheet: ChildPropertyName "Children", ItemsSource the categories.
     /// </summary>
     public class TreeViewEngineTests

@@ -26,7 +26,7 @@ namespace Syletix.Claims.Droid.Views.Common
 	public class LayoutView : MvxDialogFragment<LayoutViewModel>
 	{
 		View view;
-		SolnoDor _treeView;
+		SfTreeView _treeView;
 		public bool Initialized
 		{
 			get => _initialized;
@@ -64,7 +64,7 @@ namespace Syletix.Claims.Droid.Views.Common
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			base.OnCreateView(inflater, container, savedInstanceState);
-			_treeView = view.FindViewById<SolnoDor>(Resource.Id.treeView);
+			_treeView = view.FindViewById<SfTreeView>(Resource.Id.treeView);
 			var _ = this.CreateBindingSet<LayoutView, LayoutViewModel>();
 			_.Bind(this).For(v => v.Initialized).To(vm => vm.Initialized);            
             _.Bind(view.FindViewById<TextView>(Resource.Id.SearchText)).For(v => v.Text).To(vm => vm.SearchTerm);

@@ -11,7 +11,7 @@ using Syncfusion.TreeView.Engine;
 namespace Syncfusion.Android.TreeView
 {
     /// <summary>
-    /// Provides data for the <see cref="SolnoDor.ItemSelectionChanging"/> event.
+    /// Provides data for the <see cref="SfTreeView.ItemSelectionChanging"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemSelectionChangingEventArgs : CancelEventArgs
@@ -38,7 +38,7 @@ namespace Syncfusion.Android.TreeView
     }
 
     /// <summary>
-    /// Provides data for the <see cref="SolnoDor.ItemSelectionChanged"/> event.
+    /// Provides data for the <see cref="SfTreeView.ItemSelectionChanged"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemSelectionChangedEventArgs : EventArgs
@@ -61,7 +61,7 @@ namespace Syncfusion.Android.TreeView
     }
 
     /// <summary>
-    /// Provides data for the <see cref="SolnoDor.ItemTapped"/> event.
+    /// Provides data for the <see cref="SfTreeView.ItemTapped"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemTappedEventArgs : EventArgs
@@ -90,7 +90,7 @@ namespace Syncfusion.Android.TreeView
     }
 
     /// <summary>
-    /// Provides data for the <see cref="SolnoDor.ItemDoubleTapped"/> event.
+    /// Provides data for the <see cref="SfTreeView.ItemDoubleTapped"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemDoubleTappedEventArgs : EventArgs
@@ -119,7 +119,7 @@ namespace Syncfusion.Android.TreeView
     }
 
     /// <summary>
-    /// Provides data for the <see cref="SolnoDor.ItemHolding"/> event.
+    /// Provides data for the <see cref="SfTreeView.ItemHolding"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemHoldingEventArgs : EventArgs

@@ -15,11 +15,11 @@ namespace Syncfusion.Android.TreeView
     {
         #region Fields
         [SuppressMessage("StyleCop.CSharp.NamingRules", "SA1306:FieldNamesMustBeginWithLowerCaseLetter", Justification = "Verified. Suppression is  OK here.")]
-        private SolnoDor TreeView;
+        private SfTreeView TreeView;
         #endregion
 
         #region Constructor
-        public ItemGenerator(SolnoDor treeView)
+        public ItemGenerator(SfTreeView treeView)
         {
             this.TreeView = treeView;
         }

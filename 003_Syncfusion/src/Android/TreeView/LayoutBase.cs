@@ -22,7 +22,7 @@ namespace Syncfusion.Android.TreeView
         internal ScrollToPosition ScrollToPosition;
         #endregion
         #region Properties
-        internal SolnoDor TreeView { get; set; }
+        internal SfTreeView TreeView { get; set; }
         #endregion
 
 

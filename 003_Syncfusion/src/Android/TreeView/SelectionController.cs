@@ -29,7 +29,7 @@ namespace Syncfusion.Android.TreeView
         internal bool IsInSelection;
 
         [SuppressMessage("Microsoft.Design", "CA1051:DoNotDeclareVisibleInstanceFields", Justification = "Reviewed. Suppression is OK here.")]
-        protected internal SolnoDor TreeView;
+        protected internal SfTreeView TreeView;
 
         /// <summary>
         /// handler to handle the RaiseNodeExpanded event
@@ -42,8 +42,8 @@ namespace Syncfusion.Android.TreeView
         /// <summary>
         /// Initializes a new instance of the <see cref="SelectionController"/> class.
         /// </summary>
-        /// <param name="treeView">SolnoDor instance</param>
-        public SelectionController(SolnoDor treeView)
+        /// <param name="treeView">SfTreeView instance</param>
+        public SelectionController(SfTreeView treeView)
         {
             TreeView = treeView;
         }

@@ -22,7 +22,7 @@ namespace Syncfusion.Android.TreeView
             
         }
 
-        public SolnoDor TreeView { get; internal set; }
+        public SfTreeView TreeView { get; internal set; }
 
         /// <summary>
         /// Zero whenever the tree view, its view or its root node is not yet set, so the list shows
@@ -92,7 +92,7 @@ namespace Syncfusion.Android.TreeView
             nodeView.AddView(nodeView.ContentView, 1);
         }
 
-        internal virtual void RefreshExpanderAndContentView(TreeViewItemInfoBase itemInfoBase, SolnoDor treeView, View expanderTemplate, View itemTemplate)
+        internal virtual void RefreshExpanderAndContentView(TreeViewItemInfoBase itemInfoBase, SfTreeView treeView, View expanderTemplate, View itemTemplate)
         {
             // Skipped when the content view is due to be rebuilt anyway.
             if (itemInfoBase.NeedToReloadContentView)

@@ -49,7 +49,7 @@ namespace Syncfusion.Android.TreeView
 
         public TreeViewNode Node { get; internal set; }
 
-        public SolnoDor TreeView { get; internal set; }
+        public SfTreeView TreeView { get; internal set; }
 
         public TreeViewItem Element { get; internal set; }
 

@@ -35,7 +35,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
         private View _view;
         private BottomSheetDialog _dialog;
         private MaterialToolbar _materialToolbar;
-        private SolnoDor _treeView;
+        private SfTreeView _treeView;
         private string _searchTerm;
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Syletix.Claims.Droid.Views.Operational.WorkRequest
         {
             this.EnsureBindingContextIsSet();            
             _view = this.BindingInflate(Resource.Layout.work_request_category, null);
-            _treeView = _view.FindViewById<SolnoDor>(Resource.Id.workRequestCategoryView_solnoDor);
+            _treeView = _view.FindViewById<SfTreeView>(Resource.Id.workRequestCategoryView_solnoDor);
             // A node whose content is not a CategoryDto reaches the command as null.
             _treeView.ItemTapped += async (object sender, ItemTappedEventArgs e) => await ViewModel.ItemSelectedCommand.ExecuteAsync(e.Node.Content as CategoryDto);
             _treeView.ItemHolding += async (object sender, ItemHoldingEventArgs e) => await ViewModel.ShowDescriptionCommand.ExecuteAsync(e.Node.Content as CategoryDto);

@@ -22,7 +22,7 @@ namespace Syncfusion.Android.TreeView
     /// Represents the hierarchical data with collapsible nodes.
     /// </summary>
     [Preserve(AllMembers = true)]
-    public class SolnoDor : FrameLayout, ITreeCollectionView
+    public class SfTreeView : FrameLayout, ITreeCollectionView
     {
         #region Fields
 
@@ -123,7 +123,7 @@ namespace Syncfusion.Android.TreeView
         private ExpandActionTarget expandActionTarget;
 
         /// <summary>
-        /// Id that is used from SolnoDor side to identify the SolnoDor in automation side
+        /// Id that is used from SfTreeView side to identify the SfTreeView in automation side
         /// </summary>
         private string automationId = string.Empty;
 
@@ -194,11 +194,11 @@ namespace Syncfusion.Android.TreeView
         #region Constructors
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SolnoDor"/> class.
+        /// Initializes a new instance of the <see cref="SfTreeView"/> class.
         /// </summary>
         /// <param name="context">The context</param>
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors", Justification = "Reviewed. Suppression is OK here.")]
-        public SolnoDor(Context context)
+        public SfTreeView(Context context)
             : base(context)
         {
             this.ValidateLicenseKey();
@@ -207,11 +207,11 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SolnoDor" /> class.
+        /// Initializes a new instance of the <see cref="SfTreeView" /> class.
         /// </summary>
         /// <param name="context">The context.</param>
         /// <param name="attribute">The attribute.</param>
-        public SolnoDor(Context context, IAttributeSet attribute)
+        public SfTreeView(Context context, IAttributeSet attribute)
            : base(context, attribute)
         {
             // Initialization runs before the attributes are mapped, because mapping sets
@@ -224,12 +224,12 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SolnoDor" /> class.
+        /// Initializes a new instance of the <see cref="SfTreeView" /> class.
         /// </summary>
         /// <param name="context">The context.</param>
         /// <param name="attribute">The attribute.</param>
         /// <param name="defaultStyleAttribute">The default style attribute.</param>
-        public SolnoDor(Context context, IAttributeSet attribute, int defaultStyleAttribute)
+        public SfTreeView(Context context, IAttributeSet attribute, int defaultStyleAttribute)
             : base(context, attribute, defaultStyleAttribute)
         {
             this.ValidateLicenseKey();
@@ -239,13 +239,13 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SolnoDor" /> class.
+        /// Initializes a new instance of the <see cref="SfTreeView" /> class.
         /// </summary>
         /// <param name="context">The context.</param>
         /// <param name="attribute">The attribute.</param>
         /// <param name="defaultStyleAttribute">The default style attribute.</param>
         /// <param name="defaultStyleResource">The default style resource.</param>
-        public SolnoDor(Context context, IAttributeSet attribute, int defaultStyleAttribute, int defaultStyleResource)
+        public SfTreeView(Context context, IAttributeSet attribute, int defaultStyleAttribute, int defaultStyleResource)
             : base(context, attribute, defaultStyleAttribute, defaultStyleResource)
         {
             this.ValidateLicenseKey();
@@ -558,7 +558,7 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Gets or sets a collection object that needs to be displayed in SolnoDor
+        /// Gets or sets a collection object that needs to be displayed in SfTreeView
         /// </summary>
         /// <value>The default value is null.</value>
         public object ItemsSource
@@ -1036,7 +1036,7 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// This method is used to select all the nodes in solnodor.
+        /// This method is used to select all the nodes in the tree view.
         /// </summary>
         public void SelectAll()
         {
@@ -1050,7 +1050,7 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Bring the view area of SolnoDor control to the specified TreeViewNode.
+        /// Bring the view area of SfTreeView control to the specified TreeViewNode.
         /// </summary>
         /// <param name="item">Represents the item to which the view area should be scrolled.</param> 
         /// <param name="disableAnimation">To disable animation for BringIntoView action  </param>
@@ -1082,7 +1082,7 @@ namespace Syncfusion.Android.TreeView
         }
 
         /// <summary>
-        /// Bring the view area of SolnoDor control to the specified data object.
+        /// Bring the view area of SfTreeView control to the specified data object.
         /// </summary>
         /// <param name="dataObject">Represents the data object to which the view area should be scrolled.</param>
         /// <param name="disableAnimation">Disable animation for BringIntoView action  </param>
@@ -1651,7 +1651,7 @@ namespace Syncfusion.Android.TreeView
         /// This method is used to bring the selected nodes to the viewable area.
         /// </summary>
         /// <param name="itemIndex">The, bring into view should happen at.</param>
-        /// <param name="scrollToPosition">Represents the BringIntoViewPlacement of an item when rendered in a SolnoDor control.</param>
+        /// <param name="scrollToPosition">Represents the BringIntoViewPlacement of an item when rendered in a SfTreeView control.</param>
         /// <param name="disableAnimation">To disable animation for BringIntoView action</param>
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "Verified. Suppression is  OK here.")]
         internal void BringIntoView(int itemIndex, ScrollToPosition scrollToPosition = ScrollToPosition.MakeVisible, bool disableAnimation = false)
@@ -1887,7 +1887,7 @@ namespace Syncfusion.Android.TreeView
 
         /// <summary>
         /// When this view is reattached to a window, this will be called to
-        /// Calling start display layout we'll get this method when we are ready to show the solnoDor on the screen
+        /// Calling start display layout we'll get this method when we are ready to show the tree view on the screen
         /// </summary>
         /// <param name="widthMeasureSpec">The width measure specification.</param>
         /// <param name="heightMeasureSpec">The height measure specification.</param>

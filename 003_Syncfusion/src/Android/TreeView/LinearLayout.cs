@@ -569,8 +569,8 @@ namespace Syncfusion.Android.TreeView
             if (item.AnimationType == AnimationType.Transform)
             {
                 var view = item.Element;
-                var transAnimation = new TranslateAnimation(0, 0, (float)(item.Element.Height * yAmount), 0);
-                transAnimation.Duration = (long)350;
+                var transAnimation = new TranslateAnimation(0, 0, item.Element.Height * yAmount, 0);
+                transAnimation.Duration = 350;
                 view.StartAnimation(transAnimation);
             }
             else if (item.AnimationType == AnimationType.FadeIn)
@@ -578,7 +578,7 @@ namespace Syncfusion.Android.TreeView
                 var view = item.Element;
                 var animation = new AlphaAnimation(0, 1);
                 animation.StartOffset = 350;
-                animation.Duration = (long)150;
+                animation.Duration = 150;
                 view.StartAnimation(animation);
             }
             // Resetting the type makes the animation run only once.

@@ -546,14 +546,13 @@ namespace Syncfusion.Android.TreeView
         /// </summary>
         internal void SelectAll(TopLevelNode topLevelNode)
         {
-            var selectionMode = TreeView.SelectionMode;
             IsInSelection = true;
             for (int i = 0; i < topLevelNode.Count; i++)
             {
                 TreeViewNode node = topLevelNode[i];
                 // SelectedItems holds data objects when ItemsSource is set and TreeViewNode
                 // instances when it is not. ResolveTreeNodeContent follows the same rule.
-                object nodeData = (TreeView.ItemsSource == null) ? node : node.Content as object;
+                object nodeData = (TreeView.ItemsSource == null) ? node : node.Content;
                 TreeView.SelectedItems.Add(nodeData);
                 nodeData = null;
                 node = null;
@@ -611,7 +610,6 @@ namespace Syncfusion.Android.TreeView
         /// </summary>
         protected internal virtual void ProcessSelectedItemsCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            var selectionMode = TreeView.SelectionMode;
             {
                 if (!IsInSelection)
                 {

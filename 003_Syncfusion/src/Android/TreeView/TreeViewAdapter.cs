@@ -48,8 +48,7 @@ namespace Syncfusion.Android.TreeView
             var node = treeViewItem as TreeViewItem;
             var itemInfo = node.TreeViewItemInfo;
             CreateTreeNodeView(itemInfo);
-            var viewHolder = new TreeViewItemHolder(itemInfo.TreeNodeView);
-            return viewHolder;
+            return new TreeViewItemHolder(itemInfo.TreeNodeView);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder itemView, int position)

@@ -439,7 +439,7 @@ namespace Syncfusion.TreeView.Engine
         internal void PopulateTree()
         {
             // A null parent item marks a request for the root items.
-            var args = new TreeViewRequestTreeItemsEventArgs((object)null);
+            var args = new TreeViewRequestTreeItemsEventArgs(null);
             args.CanAddChildNode = true;
             this.RequestTreeItems(args);
         }

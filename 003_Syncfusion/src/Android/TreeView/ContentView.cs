@@ -87,13 +87,13 @@ namespace Syncfusion.Android.TreeView
 
         public override bool OnTouchEvent(MotionEvent e)
         {
-            // Distance moved since the down event, in dp; local names shadow the stored fields.
-            var downX = System.Math.Abs((this.downX - e.RawX) / density);
-            var downY = System.Math.Abs((this.downY - e.RawY) / density);
+            // Distance moved since the down event, in dp.
+            var movedX = System.Math.Abs((this.downX - e.RawX) / density);
+            var movedY = System.Math.Abs((this.downY - e.RawY) / density);
             // Movement over 10 dp counts as a scroll, for example a 30 px drag at density 2 is 15
             // dp. Small moves are kept from the detector so a slightly shaky finger still counts
             // as a tap or long press.
-            var isScrolling = downX > 10 || downY > 10;
+            var isScrolling = movedX > 10 || movedY > 10;
             if (!(e.Action == MotionEventActions.Move) || isScrolling)
                 gestureDetector.OnTouchEvent(e);
 

@@ -137,9 +137,9 @@ namespace Syncfusion.Android.TreeView
             {
                 var rowType = ItemType.Node;
                 TreeViewNode node = null;
-                var haschildnodes = false;
-                bool hasItems = false;
-                int nodeitemcount = 0;
+                var showExpanderAnimation = false;
+                bool hasChildNodes = false;
+                int nodeLevel = 0;
                 int childcount;
                 int i = this.GetItemIndex(index, out childcount);
 
@@ -149,9 +149,9 @@ namespace Syncfusion.Android.TreeView
                 if (rootNode.Count > i)
                 {
                     node = rootNode[i];
-                    hasItems = rootNode[i].HasChildNodes;
-                    nodeitemcount = rootNode[i].Level;
-                    haschildnodes = rootNode[i].ShowExpanderAnimation;
+                    hasChildNodes = rootNode[i].HasChildNodes;
+                    nodeLevel = rootNode[i].Level;
+                    showExpanderAnimation = rootNode[i].ShowExpanderAnimation;
                     ////Check whether the row is already present.
                     TreeViewItemInfo itemInfo = null;
                     for (int j = 0; j < this.items.Count; j++)
@@ -160,7 +160,7 @@ namespace Syncfusion.Android.TreeView
                         // A view is reused for its own node only while the node's child state and
                         // expander animation flag are unchanged. Otherwise it is left unmatched
                         // and another view is recycled or created.
-                        if (item.Node == node && item.ItemType == rowType && item.Node.HasChildNodes == hasItems && item.Node.ShowExpanderAnimation == haschildnodes)
+                        if (item.Node == node && item.ItemType == rowType && item.Node.HasChildNodes == hasChildNodes && item.Node.ShowExpanderAnimation == showExpanderAnimation)
                         {
                             // The node moved to another row, so the view is marked dirty and
                             // rebound at the new index below.
@@ -186,7 +186,7 @@ namespace Syncfusion.Android.TreeView
                     if (itemInfo == null)
                     {
                         // Recycling is tried only when no view already belongs to this node.
-                        itemInfo = this.RecycleTreeViewItem(index, lastIndex, rowType, hasItems, nodeitemcount);
+                        itemInfo = this.RecycleTreeViewItem(index, lastIndex, rowType, hasChildNodes, nodeLevel);
                     }
 
                     if (itemInfo != null)

@@ -409,8 +409,8 @@ namespace Syncfusion.Android.TreeView
                 var item = TreeView.LayoutManager.GetItemInfo(addeditems[i]);
                 if (item != null && item.Element != null)
                 {
-                    var selecetdView = TreeView.FullRowSelect ? item.Element : item.TreeNodeView.ContentView;
-                    AnimateSelectedItem(selecetdView, item);
+                    var selectedView = TreeView.FullRowSelect ? item.Element : item.TreeNodeView.ContentView;
+                    AnimateSelectedItem(selectedView, item);
                 }
             }
 
@@ -673,10 +673,10 @@ namespace Syncfusion.Android.TreeView
                 TreeViewNode childnode = treeViewNode.ChildNodes[j];
                 if (childnode.HasChildNodes)
                 {
-                    List<object> itemstoremove = RemoveSelectedTreeNodeItems(childnode);
-                    for (int i = 0; i < itemstoremove.Count; i++)
+                    List<object> childItemsToRemove = RemoveSelectedTreeNodeItems(childnode);
+                    for (int i = 0; i < childItemsToRemove.Count; i++)
                     {
-                        itemsToRemove.Add(itemstoremove[i]);
+                        itemsToRemove.Add(childItemsToRemove[i]);
                     }
 
                     object itemdata = ResolveTreeNodeContent(childnode);

@@ -1260,15 +1260,15 @@ namespace Syncfusion.Android.TreeView
                 }
                 else if (e.Action == NotifyCollectionChangedAction.Replace)
                 {
-                    var oldLineIndex = this.View.RootNode.IndexOf(e.NewItems[0]);
+                    var lineIndex = this.View.RootNode.IndexOf(e.NewItems[0]);
                     // Replace is applied as a remove of the old node's cached row amount and an
                     // insert of the new node's amount, both at the row the new node now occupies
                     // in the flattened root list. For example, swapping a node that shows 3 rows
                     // for one that shows 1 at row 6 removes rows 6 to 8 and inserts one row at 6.
                     int oldItemCount = ((TreeViewNode)e.OldItems[0]).GetYAmountCache();
                     int newItemCount = ((TreeViewNode)e.NewItems[0]).GetYAmountCache();
-                    this.UpdateLineIndex(NotifyCollectionChangedAction.Remove, oldLineIndex, oldItemCount);
-                    this.UpdateLineIndex(NotifyCollectionChangedAction.Add, oldLineIndex, newItemCount);
+                    this.UpdateLineIndex(NotifyCollectionChangedAction.Remove, lineIndex, oldItemCount);
+                    this.UpdateLineIndex(NotifyCollectionChangedAction.Add, lineIndex, newItemCount);
                 }
                 else if (e.Action == NotifyCollectionChangedAction.Reset)
                 {
@@ -1929,26 +1929,26 @@ namespace Syncfusion.Android.TreeView
         [SecuritySafeCritical]
         private void UpdateLineIndex(NotifyCollectionChangedAction action, int index, int count)
         {
-            var observables = this.TreeNodeContainer.RowHeights;
+            var rowHeights = this.TreeNodeContainer.RowHeights;
             // Updates are suspended so the removal or insertion is applied to the row-height lines
             // as one batch. The layout manager is told only after ResumeUpdates, so it always sees
             // row heights that already match the new count.
-            observables.SuspendUpdates();
+            rowHeights.SuspendUpdates();
             if (action == NotifyCollectionChangedAction.Add)
             {
-                observables.InsertLines(index, count);
+                rowHeights.InsertLines(index, count);
             }
             else
             {
                 // Removal is skipped when there are no lines yet, for example before the first
                 // layout has set any row heights.
-                if (observables.LineCount > 0)
+                if (rowHeights.LineCount > 0)
                 {
-                    observables.RemoveLines(index, count);
+                    rowHeights.RemoveLines(index, count);
                 }
             }
 
-            observables.ResumeUpdates();
+            rowHeights.ResumeUpdates();
             // The layout manager shifts its own item indexes by the same action, index and count,
             // so the two stay aligned row for row.
             this.LayoutManager.ProcessCollectionChanged(action, index, count);

@@ -55,9 +55,9 @@ namespace Syncfusion.Android.TreeView
         {
             // The content view gets the item info before the update runs, so it refers to the same
             // item as the row being bound.
-            var treeViewItemInfo = ((TreeViewItemHolder)itemView).GetChildView();
-            treeViewItemInfo.ContentView.TreeViewItemInfo = treeViewItemInfo.TreeViewItemInfo;
-            UpdateTreeNodeView(this.TreeView.View.RootNode[position],treeViewItemInfo);
+            var treeNodeView = ((TreeViewItemHolder)itemView).GetChildView();
+            treeNodeView.ContentView.TreeViewItemInfo = treeNodeView.TreeViewItemInfo;
+            UpdateTreeNodeView(this.TreeView.View.RootNode[position],treeNodeView);
         }
 
         internal static View CreateProgressIndicatorView(TreeViewItemInfoBase itemInfoBase)
@@ -191,10 +191,10 @@ namespace Syncfusion.Android.TreeView
 
         protected virtual void UpdateExpanderView(View view, TreeViewItemInfoBase itemInfo)
         {
-            var view1 = view as TextView;
-            var view2 = view as ImageView;
+            var textView = view as TextView;
+            var imageView = view as ImageView;
             ExpanderPosition expanderPosition = this.TreeView.ExpanderPosition;
-            if (view1 != null)
+            if (textView != null)
             {
                 if (itemInfo.Node.HasChildNodes)
                 {
@@ -202,31 +202,31 @@ namespace Syncfusion.Android.TreeView
                     if (this.TreeView.LayoutDirection == LayoutDirection.Rtl)
                         expanderPosition = expanderPosition == ExpanderPosition.Start ? ExpanderPosition.End : ExpanderPosition.Start;
                     if (this.TreeView.IsInEditMode)
-                        view1.Text = itemInfo.Node.IsExpanded ? "-" : "+";
+                        textView.Text = itemInfo.Node.IsExpanded ? "-" : "+";
                     else
-                        view1.Text = expanderPosition == ExpanderPosition.End ? itemInfo.Node.IsExpanded ? "\xE705" : "\xE706" : itemInfo.Node.IsExpanded ? "\xE705" : "\xE703";
+                        textView.Text = expanderPosition == ExpanderPosition.End ? itemInfo.Node.IsExpanded ? "\xE705" : "\xE706" : itemInfo.Node.IsExpanded ? "\xE705" : "\xE703";
                 }
             }
             else
             {
-                if (view2 == null)
+                if (imageView == null)
                     return;
                 // A custom drawable takes precedence over the resource id. A leaf node with
                 // neither keeps its current image.
                 var drawable = this.CreateExpanderImageDrawable(itemInfo.Node);
                 if (drawable != null)
-                    view2.SetImageDrawable(drawable);
+                    imageView.SetImageDrawable(drawable);
                 else if (CreateExpanderImageId(itemInfo.Node) != 0)
-                    view2.SetImageResource(this.CreateExpanderImageId(itemInfo.Node));
+                    imageView.SetImageResource(this.CreateExpanderImageId(itemInfo.Node));
             }
         }
 
         protected virtual void UpdateContentView(View view, TreeViewItemInfoBase itemInfo)
         {
-            var view1 = view as TextView;
-            if (view1 == null)
+            var textView = view as TextView;
+            if (textView == null)
                 return;
-            view1.Text = itemInfo.Node.Content.ToString();
+            textView.Text = itemInfo.Node.Content.ToString();
         }
 
         protected override void Dispose(bool disposing)

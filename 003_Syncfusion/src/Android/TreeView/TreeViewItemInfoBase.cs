@@ -146,13 +146,13 @@ namespace Syncfusion.Android.TreeView
                 return height;
             var treeView = this.TreeView;
             var size = treeView.TreeNodeContainer.TreeViewSize;
-            var indentHeight = Node.Level * treeView.Indentation + treeView.ExpanderWidth;
+            var indentWidth = Node.Level * treeView.Indentation + treeView.ExpanderWidth;
             var childView = this.TreeNodeView.ContentView.GetChildAt(0);
             // Only the row's width is capped: the width of the tree minus the indent, so content
             // wraps within the free space. The height is unspecified, so the child reports its
             // full height. For example, a width of 400, level 2, Indentation 40 and ExpanderWidth
             // 40 give 400 - (80 + 40) = 280.
-            childView.Measure(View.MeasureSpec.MakeMeasureSpec((int)(size.Width - indentHeight), MeasureSpecMode.AtMost), View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
+            childView.Measure(View.MeasureSpec.MakeMeasureSpec((int)(size.Width - indentWidth), MeasureSpecMode.AtMost), View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
             height = childView.MeasuredHeight;
             return height;
         }

@@ -29,7 +29,7 @@ namespace Syncfusion.Android.TreeView
         internal bool IsInSelection;
 
         [SuppressMessage("Microsoft.Design", "CA1051:DoNotDeclareVisibleInstanceFields", Justification = "Reviewed. Suppression is OK here.")]
-        protected internal SolnoDor TreeView;
+        protected internal SfTreeView TreeView;
 
         /// <summary>
         /// handler to handle the RaiseNodeExpanded event
@@ -42,8 +42,8 @@ namespace Syncfusion.Android.TreeView
         /// <summary>
         /// Initializes a new instance of the <see cref="SelectionController"/> class.
         /// </summary>
-        /// <param name="treeView">SolnoDor instance</param>
-        public SelectionController(SolnoDor treeView)
+        /// <param name="treeView">SfTreeView instance</param>
+        public SelectionController(SfTreeView treeView)
         {
             TreeView = treeView;
         }
@@ -409,8 +409,8 @@ namespace Syncfusion.Android.TreeView
                 var item = TreeView.LayoutManager.GetItemInfo(addeditems[i]);
                 if (item != null && item.Element != null)
                 {
-                    var selecetdView = TreeView.FullRowSelect ? item.Element : item.TreeNodeView.ContentView;
-                    AnimateSelectedItem(selecetdView, item);
+                    var selectedView = TreeView.FullRowSelect ? item.Element : item.TreeNodeView.ContentView;
+                    AnimateSelectedItem(selectedView, item);
                 }
             }
 
@@ -546,14 +546,13 @@ namespace Syncfusion.Android.TreeView
         /// </summary>
         internal void SelectAll(TopLevelNode topLevelNode)
         {
-            var selectionMode = TreeView.SelectionMode;
             IsInSelection = true;
             for (int i = 0; i < topLevelNode.Count; i++)
             {
                 TreeViewNode node = topLevelNode[i];
                 // SelectedItems holds data objects when ItemsSource is set and TreeViewNode
                 // instances when it is not. ResolveTreeNodeContent follows the same rule.
-                object nodeData = (TreeView.ItemsSource == null) ? node : node.Content as object;
+                object nodeData = (TreeView.ItemsSource == null) ? node : node.Content;
                 TreeView.SelectedItems.Add(nodeData);
                 nodeData = null;
                 node = null;
@@ -611,7 +610,6 @@ namespace Syncfusion.Android.TreeView
         /// </summary>
         protected internal virtual void ProcessSelectedItemsCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            var selectionMode = TreeView.SelectionMode;
             {
                 if (!IsInSelection)
                 {
@@ -675,10 +673,10 @@ namespace Syncfusion.Android.TreeView
                 TreeViewNode childnode = treeViewNode.ChildNodes[j];
                 if (childnode.HasChildNodes)
                 {
-                    List<object> itemstoremove = RemoveSelectedTreeNodeItems(childnode);
-                    for (int i = 0; i < itemstoremove.Count; i++)
+                    List<object> childItemsToRemove = RemoveSelectedTreeNodeItems(childnode);
+                    for (int i = 0; i < childItemsToRemove.Count; i++)
                     {
-                        itemsToRemove.Add(itemstoremove[i]);
+                        itemsToRemove.Add(childItemsToRemove[i]);
                     }
 
                     object itemdata = ResolveTreeNodeContent(childnode);

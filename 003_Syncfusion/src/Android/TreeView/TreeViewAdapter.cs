@@ -22,7 +22,7 @@ namespace Syncfusion.Android.TreeView
             
         }
 
-        public SolnoDor TreeView { get; internal set; }
+        public SfTreeView TreeView { get; internal set; }
 
         /// <summary>
         /// Zero whenever the tree view, its view or its root node is not yet set, so the list shows
@@ -48,17 +48,16 @@ namespace Syncfusion.Android.TreeView
             var node = treeViewItem as TreeViewItem;
             var itemInfo = node.TreeViewItemInfo;
             CreateTreeNodeView(itemInfo);
-            var viewHolder = new TreeViewItemHolder(itemInfo.TreeNodeView);
-            return viewHolder;
+            return new TreeViewItemHolder(itemInfo.TreeNodeView);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder itemView, int position)
         {
             // The content view gets the item info before the update runs, so it refers to the same
             // item as the row being bound.
-            var treeViewItemInfo = ((TreeViewItemHolder)itemView).GetChildView();
-            treeViewItemInfo.ContentView.TreeViewItemInfo = treeViewItemInfo.TreeViewItemInfo;
-            UpdateTreeNodeView(this.TreeView.View.RootNode[position],treeViewItemInfo);
+            var treeNodeView = ((TreeViewItemHolder)itemView).GetChildView();
+            treeNodeView.ContentView.TreeViewItemInfo = treeNodeView.TreeViewItemInfo;
+            UpdateTreeNodeView(this.TreeView.View.RootNode[position],treeNodeView);
         }
 
         internal static View CreateProgressIndicatorView(TreeViewItemInfoBase itemInfoBase)
@@ -92,7 +91,7 @@ namespace Syncfusion.Android.TreeView
             nodeView.AddView(nodeView.ContentView, 1);
         }
 
-        internal virtual void RefreshExpanderAndContentView(TreeViewItemInfoBase itemInfoBase, SolnoDor treeView, View expanderTemplate, View itemTemplate)
+        internal virtual void RefreshExpanderAndContentView(TreeViewItemInfoBase itemInfoBase, SfTreeView treeView, View expanderTemplate, View itemTemplate)
         {
             // Skipped when the content view is due to be rebuilt anyway.
             if (itemInfoBase.NeedToReloadContentView)
@@ -192,10 +191,10 @@ namespace Syncfusion.Android.TreeView
 
         protected virtual void UpdateExpanderView(View view, TreeViewItemInfoBase itemInfo)
         {
-            var view1 = view as TextView;
-            var view2 = view as ImageView;
+            var textView = view as TextView;
+            var imageView = view as ImageView;
             ExpanderPosition expanderPosition = this.TreeView.ExpanderPosition;
-            if (view1 != null)
+            if (textView != null)
             {
                 if (itemInfo.Node.HasChildNodes)
                 {
@@ -203,31 +202,31 @@ namespace Syncfusion.Android.TreeView
                     if (this.TreeView.LayoutDirection == LayoutDirection.Rtl)
                         expanderPosition = expanderPosition == ExpanderPosition.Start ? ExpanderPosition.End : ExpanderPosition.Start;
                     if (this.TreeView.IsInEditMode)
-                        view1.Text = itemInfo.Node.IsExpanded ? "-" : "+";
+                        textView.Text = itemInfo.Node.IsExpanded ? "-" : "+";
                     else
-                        view1.Text = expanderPosition == ExpanderPosition.End ? itemInfo.Node.IsExpanded ? "\xE705" : "\xE706" : itemInfo.Node.IsExpanded ? "\xE705" : "\xE703";
+                        textView.Text = expanderPosition == ExpanderPosition.End ? itemInfo.Node.IsExpanded ? "\xE705" : "\xE706" : itemInfo.Node.IsExpanded ? "\xE705" : "\xE703";
                 }
             }
             else
             {
-                if (view2 == null)
+                if (imageView == null)
                     return;
                 // A custom drawable takes precedence over the resource id. A leaf node with
                 // neither keeps its current image.
                 var drawable = this.CreateExpanderImageDrawable(itemInfo.Node);
                 if (drawable != null)
-                    view2.SetImageDrawable(drawable);
+                    imageView.SetImageDrawable(drawable);
                 else if (CreateExpanderImageId(itemInfo.Node) != 0)
-                    view2.SetImageResource(this.CreateExpanderImageId(itemInfo.Node));
+                    imageView.SetImageResource(this.CreateExpanderImageId(itemInfo.Node));
             }
         }
 
         protected virtual void UpdateContentView(View view, TreeViewItemInfoBase itemInfo)
         {
-            var view1 = view as TextView;
-            if (view1 == null)
+            var textView = view as TextView;
+            if (textView == null)
                 return;
-            view1.Text = itemInfo.Node.Content.ToString();
+            textView.Text = itemInfo.Node.Content.ToString();
         }
 
         protected override void Dispose(bool disposing)

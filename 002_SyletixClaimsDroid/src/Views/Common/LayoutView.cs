@@ -65,19 +65,19 @@ namespace Syletix.Claims.Droid.Views.Common
 		{
 			base.OnCreateView(inflater, container, savedInstanceState);
 			_treeView = view.FindViewById<SfTreeView>(Resource.Id.treeView);
-			var _ = this.CreateBindingSet<LayoutView, LayoutViewModel>();
-			_.Bind(this).For(v => v.Initialized).To(vm => vm.Initialized);            
-            _.Bind(view.FindViewById<TextView>(Resource.Id.SearchText)).For(v => v.Text).To(vm => vm.SearchTerm);
+			var set = this.CreateBindingSet<LayoutView, LayoutViewModel>();
+			set.Bind(this).For(v => v.Initialized).To(vm => vm.Initialized);            
+            set.Bind(view.FindViewById<TextView>(Resource.Id.SearchText)).For(v => v.Text).To(vm => vm.SearchTerm);
             // One-way from the view model, so changes typed into the field reach this setter
             // through the view model.
-            _.Bind(this).For(v => v.SearchTerm).To(vm => vm.SearchTerm);
+            set.Bind(this).For(v => v.SearchTerm).To(vm => vm.SearchTerm);
 
             _treeView.ItemTapped += async (object sender, ItemTappedEventArgs e) =>
 			{
 				// The command receives null if a node's content is not a LayoutDto.
 				await ViewModel.ItemSelectedCommand.ExecuteAsync(e.Node.Content as LayoutDto);
 			};
-			_.Apply();
+			set.Apply();
 
 			return view;
 		}

@@ -11,7 +11,7 @@ using Syncfusion.TreeView.Engine;
 namespace Syncfusion.Android.TreeView
 {
     /// <summary>
-    /// Provides data for the <see cref="SfTreeView.ItemSelectionChanging"/> event.
+    /// Provides data for the <see cref="SfTreeView.SelectionChanging"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemSelectionChangingEventArgs : CancelEventArgs
@@ -38,7 +38,7 @@ namespace Syncfusion.Android.TreeView
     }
 
     /// <summary>
-    /// Provides data for the <see cref="SfTreeView.ItemSelectionChanged"/> event.
+    /// Provides data for the <see cref="SfTreeView.SelectionChanged"/> event.
     /// </summary>
     [Preserve(AllMembers = true)]
     public class ItemSelectionChangedEventArgs : EventArgs

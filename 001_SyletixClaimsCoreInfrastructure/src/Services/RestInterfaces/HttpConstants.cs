@@ -1,7 +1,7 @@
 namespace Syletix.Claims.Core.Infrastructure.Services.RestInterfaces
 {
     /// <summary>
-    /// Routes and header names of the API; the values are those of the literal (.2.cs) interfaces.
+    /// Routes and header names of the API; the values are those of the literal (.LiteralRoutes.cs) interfaces.
     /// </summary>
     public static class HttpConstants
     {

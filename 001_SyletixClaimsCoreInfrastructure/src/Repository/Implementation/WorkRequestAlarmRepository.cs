@@ -22,7 +22,7 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
             if (doNotRemove.Count() > 0)
                 await this._db.RunInTransactionAsync((_db) =>
                 {
-                    var result = _db.Execute("DELETE FROM WorkRequestAlarm WHERE WorkRequestId NOT IN (" + string.Join(",", doNotRemove.Select(x => string.Format("'{0}'", x))) + ")");
+                    _db.Execute("DELETE FROM WorkRequestAlarm WHERE WorkRequestId NOT IN (" + string.Join(",", doNotRemove.Select(x => string.Format("'{0}'", x))) + ")");
                 });
             else
                 await RemoveAll();

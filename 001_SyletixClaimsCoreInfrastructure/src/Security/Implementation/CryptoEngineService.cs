@@ -47,8 +47,7 @@ namespace Syletix.Claims.Core.Infrastructure.Security.Implementation
                         using (StreamWriter swEncrypt = new StreamWriter(csEncrypt))
                             //Write all data to the stream.
                             await swEncrypt.WriteAsync(plainText);
-                        var o = msEncrypt.ToArray();
-                        return o;
+                        return msEncrypt.ToArray();
                     }
                 }
             }

@@ -65,8 +65,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 			IEnumerable<LayoutDto> layout = null;
 			if (user.Layout != null && filterLayout == null)
 			{
-				var fetchLayout = await _layoutService.GetAllAsPlain(null);
-				layout = fetchLayout;
+				layout = await _layoutService.GetAllAsPlain(null);
 			}
 			else if (filterLayout != null)
 			{

@@ -81,8 +81,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
             // raised when they arrive.
             MvxNotifyTask.Create(async () =>
             {
-                var labels = await _labelService.Get().ConfigureAwait(false);
-                Labels = labels;
+                Labels = await _labelService.Get().ConfigureAwait(false);
                 await RaisePropertyChanged(() => Labels);
             });
         }
@@ -91,8 +90,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.Common
         {
             await base.Initialize();
             // An empty category Id loads the whole tree with no layout filter.
-            var layouts= await _layoutService.GetAllAsTree(_category.Id != Guid.Empty? _category.Layout:null);
-            _allItems = layouts;
+            _allItems = await _layoutService.GetAllAsTree(_category.Id != Guid.Empty? _category.Layout:null);
             Items = new ObservableCollection<LayoutDto>(_allItems);
             Initialized = true;
             await this.RaiseAllPropertiesChanged();

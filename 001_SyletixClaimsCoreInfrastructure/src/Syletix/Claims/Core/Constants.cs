@@ -30,8 +30,7 @@ namespace Syletix.Claims.Core
         {
             get
             {
-                var path = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                return path;
+                return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             }
         }
 

@@ -39,7 +39,7 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
 
         public async Task RemoveByEntityId(int optionMenu, int entityId)
         {
-            await Remove(c => c.OptionMenu == ((int)optionMenu) && c.EntityId == entityId);
+            await Remove(c => c.OptionMenu == optionMenu && c.EntityId == entityId);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Syletix.Claims.Core.Infrastructure.Security.Implementation
         {
             var plain = Encoding.UTF8.GetBytes(Key);
             var iv = Encoding.UTF8.GetBytes(InitializationVector);
-            return string.Format(Convert.ToBase64String(await EncryptStringToBytes(text, plain, iv)));
+            return Convert.ToBase64String(await EncryptStringToBytes(text, plain, iv));
         }
 
         async Task<byte[]> EncryptStringToBytes(string plainText, byte[] key, byte[] iv)

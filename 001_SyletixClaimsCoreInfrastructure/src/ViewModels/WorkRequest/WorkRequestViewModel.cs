@@ -387,7 +387,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                                 assets.Where(a => !_workRequest.Category.AssetTypes.Any(at => at.Id == a.Type.Id))).ToList();
                         }                        
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(assets.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(assets.ToList<EntityDto>()));
                         SelectedAsset = entities?.FirstOrDefault() as AssetDto;
 
                         ShowOdometerValue = SelectedAsset != null && SelectedAsset.RecordReadings && _loadOdometerValue && FieldConfiguration.FirstOrDefault(f => f.Field == Option.WROdometerValue && f.CanView) != null;
@@ -436,7 +436,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                             items = items.Where(u => _workRequest.Category.UrgencyLevels.Any(uu => uu.Id == u.Id)).ToList();
                         }
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));
                         SelectedUrgency = entities?.FirstOrDefault();
 
                         await RaisePropertyChanged(() => SelectedUrgency);
@@ -461,7 +461,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                             items = items.Where(p => _workRequest.Category.Projects.Any(py => py.Id == p.Id)).ToList();
                         }
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));
                         SelectedProject = entities?.FirstOrDefault();
 
                         await RaisePropertyChanged(() => SelectedProject);

@@ -27,8 +27,8 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
         {
             if (doNotRemove.Count() > 0)
             {
-                await _db.RunInTransactionAsync(_db =>
-                    _db.Execute($"DELETE FROM CustomField WHERE OptionMenu = {((int)optionMenu)} AND EntityId NOT IN ({string.Join(",", doNotRemove.Select(x => $"'{x}'"))})")
+                await _db.RunInTransactionAsync(db =>
+                    db.Execute($"DELETE FROM CustomField WHERE OptionMenu = {((int)optionMenu)} AND EntityId NOT IN ({string.Join(",", doNotRemove.Select(x => $"'{x}'"))})")
                 );
             }
             else

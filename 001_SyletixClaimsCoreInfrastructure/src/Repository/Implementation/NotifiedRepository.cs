@@ -42,11 +42,11 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
             // The delete and the insert run in one transaction, so a failure leaves the previous
             // rows in place.
             await this._db.RunInTransactionAsync(
-                (_db) =>
+                (db) =>
                 {
-                    _db.Table<Notified>().Where(w => w.Entity == typeString)
+                    db.Table<Notified>().Where(w => w.Entity == typeString)
                         .Delete();
-                    _db.Insert(notified);
+                    db.Insert(notified);
                 });
         }
     }

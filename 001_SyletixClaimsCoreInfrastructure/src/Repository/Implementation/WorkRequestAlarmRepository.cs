@@ -20,9 +20,9 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
             // An empty NOT IN list would be invalid SQL, so the empty case is routed to the base
             // RemoveAll.
             if (doNotRemove.Count() > 0)
-                await this._db.RunInTransactionAsync((_db) =>
+                await this._db.RunInTransactionAsync((db) =>
                 {
-                    _db.Execute("DELETE FROM WorkRequestAlarm WHERE WorkRequestId NOT IN (" + string.Join(",", doNotRemove.Select(x => string.Format("'{0}'", x))) + ")");
+                    db.Execute("DELETE FROM WorkRequestAlarm WHERE WorkRequestId NOT IN (" + string.Join(",", doNotRemove.Select(x => string.Format("'{0}'", x))) + ")");
                 });
             else
                 await RemoveAll();

@@ -35,10 +35,10 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
         public async Task RemoveAll(IEnumerable<int> doNotRemove)
         {
             if (doNotRemove.Count() > 0)
-                await _db.RunInTransactionAsync(_db => {
+                await _db.RunInTransactionAsync(db => {
                     // The ids are written into the SQL as quoted text, one per listed id, joined
                     // by commas.
-                    _db.Execute("DELETE FROM WorkRequestVoucher" +
+                    db.Execute("DELETE FROM WorkRequestVoucher" +
                         " WHERE WorkRequestId NOT IN (" + string.Join(",", doNotRemove.Select(x => string.Format("'{0}'", x))) + ")");
                 });
             else

@@ -14,9 +14,9 @@ namespace Syletix.Claims.Core.Infrastructure.Security.Implementation
 
         public async Task<string> Encrypt(string text)
         {
-            var plain = Encoding.UTF8.GetBytes(Key);
+            var key = Encoding.UTF8.GetBytes(Key);
             var iv = Encoding.UTF8.GetBytes(InitializationVector);
-            return Convert.ToBase64String(await EncryptStringToBytes(text, plain, iv));
+            return Convert.ToBase64String(await EncryptStringToBytes(text, key, iv));
         }
 
         async Task<byte[]> EncryptStringToBytes(string plainText, byte[] key, byte[] iv)
@@ -58,8 +58,8 @@ namespace Syletix.Claims.Core.Infrastructure.Security.Implementation
         {
             var key = Encoding.UTF8.GetBytes(Key);
             var iv = Encoding.UTF8.GetBytes(InitializationVector);
-            var cipherUpload = Convert.FromBase64String(cipherText);
-            return await DecryptStringFromBytes(cipherUpload, key, iv);
+            var cipherBytes = Convert.FromBase64String(cipherText);
+            return await DecryptStringFromBytes(cipherBytes, key, iv);
         }
 
         async Task<string> DecryptStringFromBytes(byte[] cipherText, byte[] key, byte[] iv)

@@ -71,9 +71,9 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 
             // Categories whose Parent is Guid.Empty are treated as roots. A category whose parent
             // is missing from the list never appears in the tree.
-            foreach (var categorie in categories.Where(c=>c.Parent.Equals(Guid.Empty)))
+            foreach (var category in categories.Where(c=>c.Parent.Equals(Guid.Empty)))
             {
-                var c = CategoryMapping.MapToDto(categorie);
+                var c = CategoryMapping.MapToDto(category);
 
                 c.Children = GetChildren(categories, c.Id);
 

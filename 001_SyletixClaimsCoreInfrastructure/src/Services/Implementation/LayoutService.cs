@@ -64,12 +64,12 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
             {
                 IList<Layout> filteredTreeList = new List<Layout>();
 
-                foreach (var node1 in treeList)
+                foreach (var node in treeList)
                 {
                     // For each node in the list, check if it is in the filter list, if yes, then we krep this node
-                    if (filter.Any(f => f.Id == node1.Id))
+                    if (filter.Any(f => f.Id == node.Id))
                     {
-                        filteredTreeList.Add(node1);
+                        filteredTreeList.Add(node);
                     }
 
                     // Then, we check for the children part
@@ -78,14 +78,14 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                     {
                         addedItem = false;
 
-                        foreach (var node2 in treeList)
+                        foreach (var ancestor in treeList)
                         {
                             // Adds a node when some kept node names it as parent and it is not yet
                             // kept, so each pass climbs one level toward the root; the loop stops
                             // when a pass adds nothing.
-                            if (filteredTreeList.Any(n1 => n1.Parent == node2.Id) && filteredTreeList.Any(n1 => n1.Id == node2.Id) == false)
+                            if (filteredTreeList.Any(kept => kept.Parent == ancestor.Id) && filteredTreeList.Any(kept => kept.Id == ancestor.Id) == false)
                             {
-                                filteredTreeList.Add(node2);
+                                filteredTreeList.Add(ancestor);
                                 addedItem = true;
                             }
                         }
@@ -192,7 +192,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
             if (layout.Any(l => l.Parent == parent))
             {
                 ret = layout.Where(l => l.Parent == parent)
-                            .Select(l => LayoutMapping.MapToDto(l, user.Layouts.Count > 0 && user.Layouts.Any(l2 => l.Path.StartsWith(l2.Path)) == false))
+                            .Select(l => LayoutMapping.MapToDto(l, user.Layouts.Count > 0 && user.Layouts.Any(userLayout => l.Path.StartsWith(userLayout.Path)) == false))
                             .ToList();
 
                 foreach (LayoutDto child in ret)
@@ -240,12 +240,12 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
             {
                 // Ancestors are looked up across the whole list after each filter match, so the
                 // cost grows quickly with list size.
-                foreach (var node1 in treeList)
+                foreach (var node in treeList)
                 {
                     // For each node in the list, check if it is in the filter list, if yes, then we krep this node
-                    if (filter.Any(f => f.Id == node1.Id))
+                    if (filter.Any(f => f.Id == node.Id))
                     {
-                        filteredTreeList.Add(node1);
+                        filteredTreeList.Add(node);
                     }
 
                     // Then, we check for the children part
@@ -254,11 +254,11 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
                     {
                         addedItem = false;
 
-                        foreach (var node2 in treeList)
+                        foreach (var ancestor in treeList)
                         {
-                            if (filteredTreeList.Any(n1 => n1.Parent == node2.Id) && filteredTreeList.Any(n1 => n1.Id == node2.Id) == false)
+                            if (filteredTreeList.Any(kept => kept.Parent == ancestor.Id) && filteredTreeList.Any(kept => kept.Id == ancestor.Id) == false)
                             {
-                                filteredTreeList.Add(node2);
+                                filteredTreeList.Add(ancestor);
                                 addedItem = true;
                             }
                         }

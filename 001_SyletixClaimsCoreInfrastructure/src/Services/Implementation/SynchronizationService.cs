@@ -157,11 +157,11 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
 
             // The label row may be missing before the first account sync, so the layout and asset
             // descriptions can be null.
-            var c = await _labelService.Get().ConfigureAwait(false);
+            var labels = await _labelService.Get().ConfigureAwait(false);
             result.Add(new SynchronizationListItem
             {
                 LastSynchronizationDate = _layoutService.GetLastSynchronizationDate(),
-                Description = c?.Layout,
+                Description = labels?.Layout,
                 Errors = _layoutService.GetLastError(),
                 Id = "LAYOUT"
             });
@@ -175,7 +175,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Implementation
             result.Add(new SynchronizationListItem
             {
                 LastSynchronizationDate = _assetService.GetLastSynchronizationDate(),
-                Description = c?.Assets,
+                Description = labels?.Assets,
                 Errors = _assetService.GetLastError(),
                 Id = "ASSETS"
             });

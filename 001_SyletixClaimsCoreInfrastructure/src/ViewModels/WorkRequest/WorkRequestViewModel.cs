@@ -433,7 +433,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         if (_workRequest.Category != null && _workRequest.Category.UrgencyLevels?.Count > 0)
                         {
                             // Category urgency levels, when present, narrow the list to those ids.
-                            items = items.Where(u => _workRequest.Category.UrgencyLevels.Any(uu => uu.Id == u.Id)).ToList();
+                            items = items.Where(u => _workRequest.Category.UrgencyLevels.Any(level => level.Id == u.Id)).ToList();
                         }
 
                         var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));
@@ -458,7 +458,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         if (_workRequest.Category != null && _workRequest.Category.Projects?.Count > 0)
                         {
                             // Category projects, when present, narrow the list to those ids.
-                            items = items.Where(p => _workRequest.Category.Projects.Any(py => py.Id == p.Id)).ToList();
+                            items = items.Where(p => _workRequest.Category.Projects.Any(project => project.Id == p.Id)).ToList();
                         }
 
                         var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));

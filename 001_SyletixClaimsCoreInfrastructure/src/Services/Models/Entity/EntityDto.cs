@@ -30,7 +30,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.Entity
         /// </summary>
         public string Letter => string.IsNullOrEmpty(Description) ? Description : Description.Substring(0,1);
 
-        private bool _selected { get; set; }
+        private bool _currentlySelected { get; set; }
         public bool Selected { get; set; }
         /// <summary>
         /// Only CurrentlySelected and CanBeSelected raise PropertyChanged. Setting any other
@@ -40,11 +40,11 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.Entity
         {
             get
             {
-                return _selected;
+                return _currentlySelected;
             }
             set
             {
-                _selected = value;
+                _currentlySelected = value;
                 OnPropertyChanged("CurrentlySelected");
             }
         }

@@ -40,30 +40,30 @@ namespace Syletix.Claims.Core.FwkMobile.Repository
         {
             // Each write runs inside its own transaction, so a failing insert leaves nothing
             // behind.
-            await this._db.RunInTransactionAsync(_db => _db.Insert(entity));
+            await this._db.RunInTransactionAsync(db => db.Insert(entity));
         }
 
         public async Task RemoveAll()
         {
-            await this._db.RunInTransactionAsync(_db =>
+            await this._db.RunInTransactionAsync(db =>
             {
-                _db.DeleteAll<T>();
+                db.DeleteAll<T>();
             });
         }
 
         public async Task Remove(int id)
         {
-            await this._db.RunInTransactionAsync(_db => _db.Table<T>().Where(w => w.Id == id).Delete());
+            await this._db.RunInTransactionAsync(db => db.Table<T>().Where(w => w.Id == id).Delete());
         }
 
         public async Task Remove(Expression<Func<T, bool>> func)
         {
-            await this._db.RunInTransactionAsync(_db => _db.Table<T>().Where(func).Delete());
+            await this._db.RunInTransactionAsync(db => db.Table<T>().Where(func).Delete());
         }
 
         public async Task Remove(T entity)
         {
-            await this._db.RunInTransactionAsync(_db => _db.Delete(entity));
+            await this._db.RunInTransactionAsync(db => db.Delete(entity));
         }
 
         public Task<T> Get()
@@ -78,11 +78,11 @@ namespace Syletix.Claims.Core.FwkMobile.Repository
 
         public async Task RemoveList(ICollection<T> entityList)
         {
-            await this._db.RunInTransactionAsync(_db =>
+            await this._db.RunInTransactionAsync(db =>
             {
                 foreach (var entity in entityList)
                 {
-                    _db.Delete(entity);
+                    db.Delete(entity);
                 }
             });
         }
@@ -91,11 +91,11 @@ namespace Syletix.Claims.Core.FwkMobile.Repository
         {
             // The whole list is inserted in one transaction; if one insert throws, none of the
             // rows are kept.
-            await this._db.RunInTransactionAsync(_db =>
+            await this._db.RunInTransactionAsync(db =>
             {
                 foreach (var entity in entityList)
                 {
-                    _db.Insert(entity);
+                    db.Insert(entity);
                 }
             });
         }
@@ -144,16 +144,16 @@ namespace Syletix.Claims.Core.FwkMobile.Repository
 
         public async Task Update(T entity)
         {
-            await this._db.RunInTransactionAsync(_db => _db.Update(entity));
+            await this._db.RunInTransactionAsync(db => db.Update(entity));
         }
 
         public async Task UpdateList(IEnumerable<T> entityList)
         {
-            await this._db.RunInTransactionAsync(_db =>
+            await this._db.RunInTransactionAsync(db =>
             {
                 foreach (var entity in entityList)
                 {
-                    _db.Update(entity);
+                    db.Update(entity);
                 }
             });
         }

@@ -33,16 +33,16 @@ namespace Syletix.Claims.Core.FwkMobile.ViewModel
             }
             catch (Refit.ApiException ex)
             {
-                string s = string.Format(AppResources.UnexpectedError, ex.Message);
+                string message = string.Format(AppResources.UnexpectedError, ex.Message);
                 // Falls back to the formatted message when Content is not JSON or has no
                 // ExceptionMessage property.
                 try
                 {
-                    s = Newtonsoft.Json.Linq.JObject.Parse(ex.Content)["ExceptionMessage"].ToString();
+                    message = Newtonsoft.Json.Linq.JObject.Parse(ex.Content)["ExceptionMessage"].ToString();
                 }
                 catch (Exception) { }
                 
-                await UserDialogs.Instance.AlertAsync(s, AppResources.Error, AppResources.Ok);
+                await UserDialogs.Instance.AlertAsync(message, AppResources.Error, AppResources.Ok);
             }
             catch (Exception ex)
             {

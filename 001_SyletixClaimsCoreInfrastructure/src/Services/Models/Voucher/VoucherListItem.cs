@@ -64,7 +64,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.Voucher
         /// <summary>
         /// Gets voucher created date string.
         /// </summary>
-        public string Date => CreatedDate.ToRelativeFormat2();
+        public string Date => CreatedDate.ToShortRelativeFormat();
 
         /// <summary>
         /// For example, Number 42 gives the Num resource text followed by " 42".

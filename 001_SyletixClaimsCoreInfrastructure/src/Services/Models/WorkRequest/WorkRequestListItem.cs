@@ -32,7 +32,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest
 
         public DateTime CreatedDate { get; set; }
 
-        public string Date => CreatedDate.ToRelativeFormat2();
+        public string Date => CreatedDate.ToShortRelativeFormat();
 
         public string Requester { get; set; }
 

@@ -16,7 +16,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Models.WorkRequest
         /// <summary>
         /// Computed from Date on each read and never stored, so it follows any change to Date.
         /// </summary>
-        public string DateString => Date.ToRelativeFormat2();
+        public string DateString => Date.ToShortRelativeFormat();
 
         public string Description { get; set; }
     }

@@ -64,7 +64,7 @@ namespace Syletix.Claims.Core.FwkMobile.Support
             return dateTime.ToString();
         }
 
-        public static string ToRelativeFormat2(this DateTime dateTime)
+        public static string ToShortRelativeFormat(this DateTime dateTime)
         {
             var currentDateTime = DateTime.Now;
 

@@ -79,7 +79,7 @@ namespace Syletix.Claims.Core.Infrastructure.Services.Mapping
         /// </summary>
         /// <param name="detail">the detail to map</param>
         /// <returns>the mapped detail</returns>
-        public static CategoryDetailDto MapToDetailDomain(this CategoryDetail detail)
+        public static CategoryDetailDto MapToDetailDto(this CategoryDetail detail)
         {
             // CategoryId is dropped because the screen object sits under its category already.
             return new CategoryDetailDto

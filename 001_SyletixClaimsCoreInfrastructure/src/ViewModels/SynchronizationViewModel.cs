@@ -51,7 +51,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels
                 _syncTimer.Dispose();
             // A due time of zero runs the first sync at once, and then it repeats every minute on
             // a thread-pool thread.
-            _syncTimer = new Timer(Synchronize, null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(1));
+            _syncTimer = new Timer(Synchronize, null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(Constants.SynchronizationAppActiveInterval));
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest.List
                 // Only iOS gets the timer. It fires immediately (due time zero) and then every
                 // minute, calling Synchronize on a thread-pool thread.
                 if (Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.iOS)
-                    _syncTimer = new System.Threading.Timer(Synchronize, null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(1));
+                    _syncTimer = new System.Threading.Timer(Synchronize, null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(Constants.SynchronizationAppActiveInterval));
 
                 User = await _userService.Get().ConfigureAwait(false);
 

@@ -39,7 +39,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest.List
             }
 
             // Due time zero runs the first sync right away, then every minute after that.
-            _syncTimer = new Timer(new TimerCallback(Synchronize), null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(1));
+            _syncTimer = new Timer(new TimerCallback(Synchronize), null, TimeSpan.FromMinutes(0), TimeSpan.FromMinutes(Constants.SynchronizationAppActiveInterval));
         }
 
         /// <summary>

@@ -27,8 +27,8 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
         {
             if (doNotRemove.Count() > 0)
             {
-                await _db.RunInTransactionAsync(_db =>
-                    _db.Execute($"DELETE FROM CustomField WHERE OptionMenu = {((int)optionMenu)} AND EntityId NOT IN ({string.Join(",", doNotRemove.Select(x => $"'{x}'"))})")
+                await _db.RunInTransactionAsync(db =>
+                    db.Execute($"DELETE FROM CustomField WHERE OptionMenu = {((int)optionMenu)} AND EntityId NOT IN ({string.Join(",", doNotRemove.Select(x => $"'{x}'"))})")
                 );
             }
             else
@@ -39,7 +39,7 @@ namespace Syletix.Claims.Core.Infrastructure.Repository.Implementation
 
         public async Task RemoveByEntityId(int optionMenu, int entityId)
         {
-            await Remove(c => c.OptionMenu == ((int)optionMenu) && c.EntityId == entityId);
+            await Remove(c => c.OptionMenu == optionMenu && c.EntityId == entityId);
         }
     }
 }

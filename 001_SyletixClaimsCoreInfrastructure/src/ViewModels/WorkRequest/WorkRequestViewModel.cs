@@ -387,7 +387,7 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                                 assets.Where(a => !_workRequest.Category.AssetTypes.Any(at => at.Id == a.Type.Id))).ToList();
                         }                        
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(assets.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(assets.ToList<EntityDto>()));
                         SelectedAsset = entities?.FirstOrDefault() as AssetDto;
 
                         ShowOdometerValue = SelectedAsset != null && SelectedAsset.RecordReadings && _loadOdometerValue && FieldConfiguration.FirstOrDefault(f => f.Field == Option.WROdometerValue && f.CanView) != null;
@@ -433,10 +433,10 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         if (_workRequest.Category != null && _workRequest.Category.UrgencyLevels?.Count > 0)
                         {
                             // Category urgency levels, when present, narrow the list to those ids.
-                            items = items.Where(u => _workRequest.Category.UrgencyLevels.Any(uu => uu.Id == u.Id)).ToList();
+                            items = items.Where(u => _workRequest.Category.UrgencyLevels.Any(level => level.Id == u.Id)).ToList();
                         }
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));
                         SelectedUrgency = entities?.FirstOrDefault();
 
                         await RaisePropertyChanged(() => SelectedUrgency);
@@ -458,10 +458,10 @@ namespace Syletix.Claims.Core.Infrastructure.ViewModels.WorkRequest
                         if (_workRequest.Category != null && _workRequest.Category.Projects?.Count > 0)
                         {
                             // Category projects, when present, narrow the list to those ids.
-                            items = items.Where(p => _workRequest.Category.Projects.Any(py => py.Id == p.Id)).ToList();
+                            items = items.Where(p => _workRequest.Category.Projects.Any(project => project.Id == p.Id)).ToList();
                         }
 
-                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.Select(x => x).ToList<EntityDto>()));
+                        var entities = await _navigationService.Navigate<EntityFinderViewModel, EntityFinderOptions, IList<EntityDto>>(new EntityFinderOptions(items.ToList<EntityDto>()));
                         SelectedProject = entities?.FirstOrDefault();
 
                         await RaisePropertyChanged(() => SelectedProject);

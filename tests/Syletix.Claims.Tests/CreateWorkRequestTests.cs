@@ -211,7 +211,10 @@ namespace Syletix.Claims.Tests
             Assert.Equal(day, (await Save()).RequiredDate?.Date);
 
             // Request 105 has no required date: a date alone is saved at midnight.
-            await Run("show", $"run ItemSelectedCommand #Items.{Current<WorkRequestAllListViewModel>().Items.ToList().FindIndex(i => i.Id == 1005)}");
+            // The list takes in the saved request (newest first) before its rows are counted.
+            var list = Current<WorkRequestAllListViewModel>();
+            await WaitFor(() => list.Items.Any(i => i.Number == 0));
+            await Run("show", $"run ItemSelectedCommand #Items.{list.Items.ToList().FindIndex(i => i.Id == 1005)}");
             await (await Screen<WorkRequestRootViewModel>()).ShowInitialViewModelsCommand.ExecuteAsync(null);
             var form = await Use<WorkRequestViewModel>();
             await Run("run OnDatePickerCommand", $"run CustomFieldDatePicker {form.CustomFields.ToList().FindIndex(c => c.Field == 7)}", "run SaveCommand");
